@@ -1,0 +1,59 @@
+using UnityEngine;
+
+public class LightZone : MonoBehaviour
+{
+    const float maxIntens = 6.24f;
+
+    TrainLights tl;
+    float sti;
+
+    void Start()
+    {
+
+
+    }
+
+    void OnTriggerEnter(Collider col)
+    {
+        // Only the player's train counts. The lookup also searches parent objects.
+        if (col.GetComponentInParent<Train>() == Train.player) 
+        {
+            Debug.Log("on!");
+            if (!tl)
+            {
+                Init();
+            }
+
+            tl.tunnelIntensity = tl.stationIntensity;
+
+            tl.onStation = true;
+        }
+    }
+
+    void OnTriggerExit(Collider col)
+    {
+        if (col.GetComponentInParent<Train>() == Train.player)
+        {
+            Debug.Log("off!");
+            if (!tl)
+            {
+                Init();
+            }
+            tl.tunnelIntensity = sti;
+
+            tl.onStation = true;
+
+            // The zone removes itself after one pass.
+            Destroy(gameObject);
+        }
+    }
+
+    /// <summary>
+    /// Caches the tunnel intensity at first contact so the exit can restore it.
+    /// </summary>
+    void Init()
+    {
+        tl = FindObjectOfType<TrainLights>();
+        sti = tl.tunnelIntensity;
+    }
+}
