@@ -1,4 +1,3 @@
-using AreaMobile.SdkCore.Event;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -110,7 +110,7 @@ public class DepoController : MonoBehaviour
             // Driving, passenger, input, camera and light components are switched off so the
             // preview stays static.
             currentTrain.enabled = false;
-            currentTrain.GetComponent<RouteFollower>().enabled = false;
+            currentTrain.GetComponent<RouteController>().enabled = false;
             currentTrain.GetComponentInChildren<TrainPassangersHolder>().enabled = false;
             currentTrain.GetComponentInChildren<TrainUserControls>().enabled = false;
             currentTrain.GetComponentInChildren<TrainController>().enabled = false;

@@ -1,6 +1,4 @@
 using UnityEngine;
-using UnityEngine.Purchasing;
-using AppMetrica;
 using AMEvents;
 using AMUtils;
 

@@ -9,8 +9,8 @@ public class EventTrain : MonoBehaviour
     [System.Serializable]
     public class Settings
     {
-        public Route prevRoute;
-        public Route route;
+        public RouteController prevRoute;
+        public RouteController route;
         public Transform currentPoint;
         public bool forward;
     }

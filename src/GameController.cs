@@ -195,7 +195,7 @@ public class GameController : MonoBehaviour
         // and no finish has started.
         if (tickets >= maxTickets)
         {
-            if (NGameMenu.Instance.State == NGameMenu.NGameMenuState.Normal && !Instance.FinishStatus)
+            if (NGameMenu.Instance.State == NGameMenu.NGameMenuState.InGame && !Instance.FinishStatus)
             {
                 UICoinCounter.Instance.GameOver = true;
                 UICoinCounter.Instance.finishGame = true;

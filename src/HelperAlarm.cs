@@ -1,6 +1,4 @@
 using UnityEngine;
-using AppodealAds.Unity.Api;
-using AppodealAds.Unity.Common;
 using AMEvents;
 
 

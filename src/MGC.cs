@@ -4,7 +4,7 @@ public class MGC : MonoBehaviour
 {
 
     public GameObject MGButton;
-    NMenu.NMenuState prev;
+    MenuController.statusMenu prev;
 
     // Use this for initialization
     void Start()
@@ -18,17 +18,17 @@ public class MGC : MonoBehaviour
 
         // Reacts only when the menu state changes; on the first frame prev holds the enum's
         // default value.
-        if (NMenu.Instance.State != prev)
+        if (MenuController.Instance.StatusMenu != prev)
         {
             OnStateChanged();
-            prev = NMenu.Instance.State;
+            prev = MenuController.Instance.StatusMenu;
         }
     }
 
     void OnStateChanged()
     {
         // The button is visible only while the menu is in its normal state.
-        MGButton.SetActive((NMenu.Instance.State == NMenu.NMenuState.Normal));
+        MGButton.SetActive((MenuController.Instance.StatusMenu == MenuController.statusMenu.main));
     }
 
 

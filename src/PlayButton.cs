@@ -11,7 +11,7 @@ public class PlayButton : MonoBehaviour {
         if ((Input.GetKeyDown(KeyCode.Return) ||
              Input.GetKeyDown(KeyCode.Space)))
         {
-            GetComponentInParent<MainMenu>().PlayButton();
+            MenuController.Instance.PlayBtn();
         }
     }
 }

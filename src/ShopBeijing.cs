@@ -73,7 +73,7 @@ public class ShopBeijing : MonoBehaviour {
 		// The unlock is saved right away so it survives a crash before the next automatic save.
 		PlayerPrefs.SetInt("boughtTrain", 1);
 		PlayerPrefs.Save();
-		SelectMenu.Instance.Unlock();
+		MenuScores.Instance.CheckScores();
 	}
 
 	public void Restore()

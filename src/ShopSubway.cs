@@ -1,3 +1,4 @@
+using Components;
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
@@ -157,12 +158,11 @@ public class ShopSubway : MonoBehaviour {
             	foreach (GameObject nenet in NoInternet) {
             		nenet.SetActive(false);
             	}
-            	// prices holds at least four labels: ad removal, then store consumables 0, 1 and 1
-            	// again.
+            	// prices holds at least four labels: ad removal, then store consumables 0, 1 and 2.
             	prices[0].text = DDDStoreManager.Instance.nonconsumables[0].price;
             	prices[1].text = DDDStoreManager.Instance.consumables[0].price;
             	prices[2].text = DDDStoreManager.Instance.consumables[1].price;
-            	prices[3].text = DDDStoreManager.Instance.consumables[1].price;
+            	prices[3].text = DDDStoreManager.Instance.consumables[2].price;
             	if (DDDStoreManager.Instance.nonconsumables[0].bought) {
 	                priceNoAds.SetActive(false);
 	                BuyedAds.SetActive(true);

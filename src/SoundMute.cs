@@ -29,7 +29,7 @@ public class SoundMute : MonoBehaviour
 		{
 			if (NGameMenu.Instance != null)
 			{
-				if (NGameMenu.Instance.State == NGameMenu.EMenuState.MM)
+				if (NGameMenu.Instance.State == NGameMenu.NGameMenuState.InGame)
 				{
 					source.mute = false;
 				}
@@ -39,7 +39,7 @@ public class SoundMute : MonoBehaviour
 				}
 			}
 
-			// Checked last, so disabled sound mutes even in the MM menu state.
+			// Checked last, so disabled sound mutes even in the InGame state.
 			if (!UserSettings.SoundEnabled)
 			{
 				source.mute = true;

@@ -1,3 +1,4 @@
+using Components;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -32,7 +32,7 @@ public class Timer : MonoBehaviour
     
     void FixedUpdate () 
     {
-        if (NGameMenu.Instance.State == NGameMenu.StatesGame.isPlayng)
+        if (NGameMenu.Instance.State == NGameMenu.NGameMenuState.InGame)
         {
             text.enabled = true;
             // Elapsed time is accumulated only while playing.

@@ -15,7 +15,7 @@ public class TimerItem : MonoBehaviour
 	void checkTime () 
     {
 
-        if (NGameMenu.Instance.State == NGameMenu.StatesGame.isPlayng)
+        if (NGameMenu.Instance.State == NGameMenu.NGameMenuState.InGame)
         {
             text.text = Timer.Instance.ResultTimeGame();
         }

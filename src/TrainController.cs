@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.Events;
-using UnityEngine.EventSystems;
 
 /// <summary>
 /// Speed and steering; the player uses TrainUserControls input while other trains copy the player's
@@ -16,7 +15,7 @@ public class TrainController : MonoBehaviour
     public string displaySpeed = string.Empty;
     public float koefSpeed = 3.6f;
 
-    public RouteFollower follower;
+    public RouteController follower;
 
     public float maxSpeed;
     public float speed;

@@ -1,5 +1,5 @@
 using UnityEngine;
-using Utils;
+using static Utils;
 using System.Collections.Generic;
 using System.Linq;
 

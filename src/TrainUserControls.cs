@@ -158,7 +158,7 @@ public class TrainUserControls : MonoBehaviour {
 		GameController.Instance.EnableSpeed();
 		// Ends the route when the train can't move during play and ReadyFinish is set. Clearing
 		// ReadyFinish stops the finish from firing twice.
-		if (!this.train.canMove && NGameMenu.Instance.State == NGameMenu.SceneState.Game && GameController.Instance.ReadyFinish)
+		if (!this.train.canMove && NGameMenu.Instance.State == NGameMenu.NGameMenuState.InGame && GameController.Instance.ReadyFinish)
 		{
 			GameController.Instance.ReadyFinish = false;
 			GameController.Instance.FinishStatus = true;
@@ -196,6 +196,7 @@ public class TrainUserControls : MonoBehaviour {
 			if (OpenChoose)
 			{
 				OpenChoose = false;
+				openWindow();
 			}
 		}
 		if (GameController.Instance.IsTrainStopped && !camInside.gameObject.activeSelf && DoorsController.Instance.isOpenDoors())

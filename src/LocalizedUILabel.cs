@@ -1,0 +1,12 @@
+/// <summary>
+/// A label showing its key's localized text.
+/// </summary>
+public class LocalizedUILabel : UILabel
+{
+    public string key;
+
+    void Start()
+    {
+        text = Localizator.GetString(key);
+    }
+}
