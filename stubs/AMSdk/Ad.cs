@@ -11,12 +11,14 @@ namespace AMEvents
 
         public static event Action CrossClicked;
 
-        public static void EnableCross(bool show) { crossShown = show; }
+        // The game calls it with false while ads are on; nothing tells what the flag means, so any
+        // call shows the cross (the ad's own close cross, which offers to buy the ads off).
+        public static void EnableCross(bool flag) { crossShown = true; }
 
         /// <summary>Stand-in only: the player clicks the ad cross (the host's "cross" command).</summary>
         public static void ClickCross()
         {
-            if (crossShown && CrossClicked != null) CrossClicked();
+            if (crossShown && !Banner.IsAdDisabled() && CrossClicked != null) CrossClicked();
         }
 
         public static class Banner

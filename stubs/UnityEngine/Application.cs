@@ -5,7 +5,7 @@ using UnityEngine.SceneManagement;
 
 namespace UnityEngine
 {
-    public enum SystemLanguage { English, Russian, Unknown }
+    public enum SystemLanguage { English, Russian }
 
     public static class Application
     {

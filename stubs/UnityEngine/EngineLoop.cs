@@ -16,7 +16,6 @@ namespace UnityEngine
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<Behaviour> behaviours = new List<Behaviour>();
         internal static readonly List<Object> destroyQueue = new List<Object>();
-        internal static readonly List<(float due, Object obj)> delayed = new List<(float, Object)>();
         internal static readonly List<Invocation> invokes = new List<Invocation>();
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
         internal static int deferDepth;
@@ -50,7 +49,7 @@ namespace UnityEngine
             inFrame = true;
             float dt = FrameTime * Time.timeScale;
             Time.frameCount++;
-            Time.unscaledDeltaTime = FrameTime; Time.unscaledTime += FrameTime;
+            Time.unscaledTime += FrameTime;
             Time.time += dt; Time.timeSinceLevelLoad += dt;
             Time.smoothDeltaTime = Time.frameCount == 1 ? dt : Time.smoothDeltaTime * 0.8f + dt * 0.2f;
             RunStarts();
@@ -73,7 +72,6 @@ namespace UnityEngine
             RunInvokes();
             Broadcast("LateUpdate");
             SceneManager.StepAsync();
-            foreach (var d in delayed.ToArray()) if (d.due <= Time.time + 1e-4f) { delayed.Remove(d); destroyQueue.Add(d.obj); }
             while (destroyQueue.Count > 0) { var o = destroyQueue[0]; destroyQueue.RemoveAt(0); DestroyNow(o); }
             Input.EndFrame();
             inFrame = false;
@@ -91,7 +89,7 @@ namespace UnityEngine
         public static void Reset()
         {
             foreach (var go in objects.ToArray()) if (go.transform.parent == null) DestroyNow(go);
-            objects.Clear(); behaviours.Clear(); destroyQueue.Clear(); delayed.Clear(); invokes.Clear(); coroutines.Clear();
+            objects.Clear(); behaviours.Clear(); destroyQueue.Clear(); invokes.Clear(); coroutines.Clear();
             SceneManager.Reset();
             Time.Reset(); fixedAcc = 0; deferDepth = 0; LastError = null;
             Input.Reset();
@@ -196,8 +194,7 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
                 return null;
             }
-            var co = new Coroutine { owner = owner, method = method };
-            co.stack.Push(routine);
+            var co = new Coroutine { owner = owner, method = method, routine = routine };
             coroutines.Add(co);
             Advance(co);
             return co;
@@ -206,32 +203,16 @@ namespace UnityEngine
         static void RunCoroutines()
         {
             foreach (var co in coroutines.ToArray())
-                if (!co.done && co.frame != Time.frameCount && Time.time + 1e-4f >= co.waitUntil && !(co.waitFor != null && !co.waitFor.done)) Advance(co);
+                if (!co.done && co.frame != Time.frameCount) Advance(co);
             coroutines.RemoveAll(c => c.done);
         }
 
         static void Advance(Coroutine co)
         {
-            co.waitFor = null; co.frame = Time.frameCount;
-            while (!co.done)
-            {
-                if (co.owner.destroyed) { co.done = true; return; }
-                bool more;
-                var top = co.stack.Peek();
-                try { more = top.MoveNext(); }
-                catch (Exception e) { Fail(e); co.done = true; return; }
-                if (!more)
-                {
-                    co.stack.Pop();
-                    if (co.stack.Count == 0) co.done = true;
-                    continue;
-                }
-                var y = top.Current;
-                if (y is IEnumerator inner) { co.stack.Push(inner); continue; }
-                if (y is WaitForSeconds w) co.waitUntil = Time.time + w.seconds;
-                else if (y is Coroutine other) co.waitFor = other;
-                return;
-            }
+            co.frame = Time.frameCount;
+            if (co.owner.destroyed) { co.done = true; return; }
+            try { co.done = !co.routine.MoveNext(); }
+            catch (Exception e) { Fail(e); co.done = true; }
         }
 
         static void RunInvokes()

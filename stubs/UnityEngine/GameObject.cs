@@ -11,18 +11,12 @@ namespace UnityEngine
         internal bool activeSelfField = true, keep, prefab;
         public Transform transform { get; private set; }
         public string tag = "Untagged";
-        public int layer;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name)
         {
             this.name = name;
             transform = (Transform)AddComponentRaw(typeof(Transform));
             EngineLoop.objects.Add(this);
-        }
-        public GameObject(string name, params Type[] components) : this(name)
-        {
-            foreach (var t in components) AddComponent(t);
         }
 
         public GameObject gameObject { get { return this; } }

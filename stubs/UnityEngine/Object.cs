@@ -26,7 +26,6 @@ namespace UnityEngine
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Clone(original, null, (position, rotation)); }
 
         public static void Destroy(Object obj) { if (obj) EngineLoop.destroyQueue.Add(obj); }
-        public static void Destroy(Object obj, float t) { if (t <= 0) Destroy(obj); else EngineLoop.delayed.Add((Time.time + t, obj)); }
         public static void DestroyImmediate(Object obj) { EngineLoop.DestroyNow(obj); }
         public static void DontDestroyOnLoad(Object target)
         {
@@ -51,18 +50,7 @@ namespace UnityEngine
         // and remapping references inside the hierarchy to the clones.
         static Object Clone(Object original, Transform parent, (Vector3, Quaternion)? pose)
         {
-            if (original is Component comp)
-            {
-                var go = (GameObject)Clone(comp.gameObject, parent, pose);
-                return go.components[comp.gameObject.components.IndexOf(comp)];
-            }
-            if (!(original is GameObject src))
-            {
-                var o = (Object)Activator.CreateInstance(original.GetType(), true);
-                CopyFields(original, o, new Dictionary<Object, Object>());
-                o.name = original.name + "(Clone)";
-                return o;
-            }
+            var src = original as GameObject ?? ((Component)original).gameObject;
             var map = new Dictionary<Object, Object>();
             EngineLoop.deferDepth++;
             var root = CloneGo(src, map);
@@ -77,13 +65,13 @@ namespace UnityEngine
                 }
             EngineLoop.deferDepth--;
             EngineLoop.Awaken(root);
-            return root;
+            return map[original];
         }
 
         static GameObject CloneGo(GameObject src, Dictionary<Object, Object> map)
         {
             var go = new GameObject(src.name);
-            go.tag = src.tag; go.layer = src.layer; go.activeSelfField = src.activeSelf;
+            go.tag = src.tag; go.activeSelfField = src.activeSelf;
             var st = src.transform; var t = go.transform;
             t.localPos = st.localPos; t.localRot = st.localRot; t.localScl = st.localScl;
             map[src] = go; map[st] = t;

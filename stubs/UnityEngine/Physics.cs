@@ -67,23 +67,15 @@ namespace UnityEngine
         }
     }
 
-    public enum ForceMode { Force, Impulse, VelocityChange, Acceleration }
+    public enum ForceMode { Force, Impulse }
 
     public class Rigidbody : Component
     {
         public Vector3 velocity;
-        public float mass = 1;
         public bool isKinematic;
 
         public void MovePosition(Vector3 position) { transform.position = position; }
-        public void MoveRotation(Quaternion rot) { transform.rotation = rot; }
-        public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
-        {
-            if (mode == ForceMode.Force) force *= Time.fixedDeltaTime / mass;
-            else if (mode == ForceMode.Impulse) force /= mass;
-            else if (mode == ForceMode.Acceleration) force *= Time.fixedDeltaTime;
-            velocity += force;
-        }
+        public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force) { velocity += mode == ForceMode.Force ? force * Time.fixedDeltaTime : force; }
 
         internal static void Integrate()
         {

@@ -59,8 +59,6 @@ namespace UnityEngine
         public static float GetFloat(string key, float defaultValue = 0f) { return Get(key, defaultValue); }
         public static string GetString(string key, string defaultValue = "") { return Get(key, defaultValue); }
         public static bool HasKey(string key) { return Load().ContainsKey(key); }
-        public static void DeleteKey(string key) { if (Load().Remove(key)) dirty = true; }
-        public static void DeleteAll() { Load().Clear(); dirty = true; }
 
         public static void Save()
         {

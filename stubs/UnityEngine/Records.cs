@@ -7,7 +7,6 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public Rect pixelRect = new Rect(0, 0, Screen.width, Screen.height);
-        public float fieldOfView = 60;
         // The active camera on an object tagged or named MainCamera.
         public static Camera main
         {
@@ -30,15 +29,10 @@ namespace UnityEngine
         public Texture2D(int width, int height) { this.width = width; this.height = height; }
     }
 
-    public class Sprite : Object { }
-
     public class Material : Object
     {
         readonly Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
         public Color color = Color.white;
-        public Material() { }
-        public Material(Material source) { name = source.name; color = source.color; textures = new Dictionary<string, Texture>(source.textures); }
-        public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
         public void SetTexture(string propertyName, Texture value) { textures[propertyName] = value; }
         public Texture GetTexture(string propertyName) { return textures.TryGetValue(propertyName, out var t) ? t : null; }
     }
@@ -47,26 +41,10 @@ namespace UnityEngine
     {
         public bool enabled = true;
         public Material[] sharedMaterials = new Material[0];
-        bool instanced;
         public Material sharedMaterial
         {
             get { return sharedMaterials.Length > 0 ? sharedMaterials[0] : null; }
             set { if (sharedMaterials.Length == 0) sharedMaterials = new Material[1]; sharedMaterials[0] = value; }
-        }
-        // Like Unity, reading material(s) gives this renderer its own copies of the shared materials.
-        public Material[] materials
-        {
-            get
-            {
-                if (!instanced) { instanced = true; sharedMaterials = System.Array.ConvertAll(sharedMaterials, m => m == null ? null : new Material(m)); }
-                return sharedMaterials;
-            }
-            set { sharedMaterials = value; instanced = true; }
-        }
-        public Material material
-        {
-            get { var m = materials; return m.Length > 0 ? m[0] : null; }
-            set { sharedMaterial = value; instanced = true; }
         }
     }
 
@@ -82,13 +60,11 @@ namespace UnityEngine
     public class Light : Behaviour
     {
         public float intensity = 1;
-        public Color color = Color.white;
     }
 
     public class TextMesh : Component
     {
         public string text = "";
-        public Color color = Color.white;
     }
 
     public class AudioClip : Object { }
@@ -114,14 +90,12 @@ namespace UnityEngine
         public void SetBool(string name, bool value) { parameters[name] = value; }
         public bool GetBool(string name) { return parameters.TryGetValue(name, out var v) && v is bool b && b; }
         public void SetTrigger(string name) { parameters[name] = true; }
-        public void ResetTrigger(string name) { parameters[name] = false; }
     }
 
     // Walks straight at speed towards its destination every frame.
     public class NavMeshAgent : Behaviour
     {
         public float speed = 3.5f;
-        public float stoppingDistance;
         public bool isStopped;
         Vector3 target;
         bool hasPath;
@@ -131,10 +105,9 @@ namespace UnityEngine
         void Update()
         {
             if (!hasPath || isStopped) return;
-            var p = transform.position;
-            var next = Vector3.MoveTowards(p, target, speed * Time.deltaTime);
-            if (next - p != Vector3.zero) transform.rotation = Quaternion.LookRotation(new Vector3(next.x - p.x, 0, next.z - p.z) == Vector3.zero ? transform.forward : new Vector3(next.x - p.x, 0, next.z - p.z));
-            transform.position = next;
+            var d = target - transform.position; d.y = 0;
+            if (d != Vector3.zero) transform.rotation = Quaternion.LookRotation(d);
+            transform.position = Vector3.MoveTowards(transform.position, target, speed * Time.deltaTime);
         }
     }
 

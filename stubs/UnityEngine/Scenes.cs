@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class AsyncOperation : YieldInstruction
+    public class AsyncOperation
     {
         internal int scene;
         public float progress { get; internal set; }
@@ -26,13 +26,14 @@ namespace UnityEngine.SceneManagement
         internal static readonly List<(string name, Action build)> scenes = new List<(string, Action)>();
         internal static readonly List<AsyncOperation> loading = new List<AsyncOperation>();
         static int active = -1, pending = -1;
+        static bool busy;
 
         public static Scene GetActiveScene() { return new Scene { name = active < 0 ? "" : scenes[active].name, buildIndex = active }; }
         public static void LoadScene(string sceneName) { LoadScene(Index(sceneName)); }
+        // Within a frame the load happens at the frame's end, as in Unity; from the host at once.
         public static void LoadScene(int sceneBuildIndex)
         {
-            if (sceneBuildIndex < 0 || sceneBuildIndex >= scenes.Count) { Debug.LogError("Scene " + sceneBuildIndex + " couldn't be loaded"); return; }
-            if (EngineLoop.InFrame) pending = sceneBuildIndex; else Load(sceneBuildIndex);
+            if (EngineLoop.InFrame || busy) pending = sceneBuildIndex; else Load(sceneBuildIndex);
         }
         public static AsyncOperation LoadSceneAsync(string sceneName)
         {
@@ -62,13 +63,15 @@ namespace UnityEngine.SceneManagement
         // Destroys every object not kept by DontDestroyOnLoad, then builds the scene.
         static void Load(int index)
         {
+            if (index < 0 || index >= scenes.Count) { Debug.LogError("Scene " + index + " couldn't be loaded: it is not registered"); return; }
+            busy = true;
             foreach (var go in EngineLoop.objects.ToArray())
                 if (!go.destroyed && go.transform.parent == null && !go.keep) EngineLoop.DestroyNow(go);
             active = index;
             Time.timeSinceLevelLoad = 0;
-            EngineLoop.Build(scenes[index].build);
+            try { EngineLoop.Build(scenes[index].build); } finally { busy = false; }
         }
 
-        internal static void Reset() { scenes.Clear(); loading.Clear(); active = pending = -1; }
+        internal static void Reset() { scenes.Clear(); loading.Clear(); active = pending = -1; busy = false; }
     }
 }
