@@ -5,7 +5,7 @@ public class LocalizedUILabel : UILabel
 {
     public string key;
 
-    void Start()
+    void Awake()
     {
         text = Localizator.GetString(key);
     }

@@ -1,30 +1,15 @@
-using UnityEngine;
-
 /// <summary>
 /// Holds the menu music's AudioSource; kept across scenes, heard only while music is enabled.
 /// </summary>
-public class MenuMusic : MonoBehaviour
+public class MenuMusic : MusicPlayer
 {
-    public static MenuMusic Instance;
-    AudioSource source;
+    public static new MenuMusic Instance;
 
-    void Awake()
+    protected override bool Claim()
     {
         if (Instance)
-        {
-            DestroyImmediate(gameObject);
-            return;
-        }
+            return false;
         Instance = this;
-        DontDestroyOnLoad(gameObject);
-        source = GetComponentInChildren<AudioSource>();
-    }
-
-    void Update()
-    {
-        if (!UserSettings.MusicEnabled)
-            source.Stop();
-        else if (!source.isPlaying)
-            source.Play();
+        return true;
     }
 }

@@ -8,14 +8,24 @@ public class MusicPlayer : MonoBehaviour
     public static MusicPlayer Instance;
     AudioSource source;
 
-    void Awake()
+    /// <summary>
+    /// Claims the single instance; a second copy deletes itself.
+    /// </summary>
+    protected virtual bool Claim()
     {
         if (Instance)
+            return false;
+        Instance = this;
+        return true;
+    }
+
+    void Awake()
+    {
+        if (!Claim())
         {
             DestroyImmediate(gameObject);
             return;
         }
-        Instance = this;
         DontDestroyOnLoad(gameObject);
         source = GetComponentInChildren<AudioSource>();
     }
