@@ -122,8 +122,9 @@ public static class Scenes
     {
         Common();
         Add<CustomLevelLoader>("LevelLoader");
-        Fill(Add<LoadProgressBar>("ProgressBar"));
+        Fill(Add<LoadProgressBar>("ProgressBar")).loadIm.fillAmount = 0;
         Fill(Add<LoaderNoInternet>("NoInternet"));
+        Fill(Add<HelperAlarm>("HelperAlarm"));
     }
 
     static void Menu()
