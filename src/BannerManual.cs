@@ -8,8 +8,12 @@ public class BannerManual : MonoBehaviour
 {
     bool watchAd;
     public Image[] img;
-    private void Awake()
+    private void OnEnable()
     {
+        AMEvents.Ad.Interstitial.VideoImpression += OnCross;
+        AMEvents.Ad.Interstitial.Impression += OnCross;
+        AMEvents.Ad.Interstitial.VideoFinished += OnCross;
+        AMEvents.Ad.Interstitial.Finished += OnCross;
     }
 
     private void OnDisable()

@@ -54,6 +54,7 @@ public class PassangerController : MonoBehaviour
         if (state != PState.goingInside)
             return;
         state = PState.idleInside;
+        station = null;
         agent.enabled = false;
         transform.position = target.position;
         target.GetComponentInParent<TrainPassangersHolder>().OnPassangerComes(this);

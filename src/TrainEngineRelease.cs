@@ -51,6 +51,10 @@ public class TrainEngineRelease : MonoBehaviour {
         controls = GetComponent<TrainUserControls>();
         rbTrain = GetComponent<Rigidbody>();
         maxSpeed = Stats.GetSpeedTrain(PlayerPrefs.GetInt("playerTrain",0));
+        // The menu's speed units: 1 is mph, metres per second times 2.237.
+        if (PlayerPrefs.GetInt("systemSpeed", 0) == 1) {
+            koefSpeed = 2.237f;
+        }
         GameController.damageEvent += SetWear;
     }
 

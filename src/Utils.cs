@@ -12,8 +12,8 @@ public static class Utils
 
     public static Vector3 GetRandomPositionInsideCollider(Collider col)
     {
-        Bounds b = col.bounds;
-        return new Vector3(Random.Range(b.min.x, b.max.x), Random.Range(b.min.y, b.max.y), Random.Range(b.min.z, b.max.z));
+        Vector3 h = col.size / 2;
+        return col.transform.TransformPoint(col.center + new Vector3(Random.Range(-h.x, h.x), Random.Range(-h.y, h.y), Random.Range(-h.z, h.z)));
     }
 
     /// <summary>

@@ -1,12 +1,13 @@
 using UnityEngine;
 
 /// <summary>
-/// Shows a localized warning on the HUD, for a while or (duration below 0) until the next one.
+/// Shows a localized warning on the HUD for a while (duration below 0: for defaultDuration).
 /// </summary>
 public class WarningManager : MonoBehaviour
 {
     public static WarningManager Instance;
     public UILabel label;
+    public float defaultDuration = 5;
 
     void Awake()
     {
@@ -20,8 +21,7 @@ public class WarningManager : MonoBehaviour
         label.gameObject.SetActive(true);
         if (playSound)
             SoundPlayer.Instance.Play("indicators");
-        if (duration >= 0)
-            Invoke("Hide", duration);
+        Invoke("Hide", duration >= 0 ? duration : defaultDuration);
     }
 
     void Hide()

@@ -92,6 +92,7 @@ public class timerContent : MonoBehaviour {
 	}
 	public void timerActivate(){
 
+		textTimer.enabled = true;
 		ActiveButton.SetActive (false);
 		TimerObj.SetActive (true);
 		

@@ -78,6 +78,7 @@ public class GameTests
         Assert.True(cut == null && cut.MainCam.activeSelf && cut.CamsCut.All(c => !c.activeSelf) && Gc.UI[0].activeSelf);
         World.Do("wait 2");
         Assert.False(tutor.speedLeverUIAnimation.activeSelf || tutor.speedLeverGOAnimation.activeSelf);
+        Assert.Null(World.Text("Warning"));
         Assert.Null(EngineLoop.LastError);
     }
 
@@ -118,6 +119,16 @@ public class GameTests
         Assert.Equal(1, way.StationsCount);
         Assert.True(first.transform.parent == way.ListTransform ? !first.Model.activeSelf : first.transform.position.z > 250);
         Assert.Null(EngineLoop.LastError);
+    }
+
+    [Fact]
+    public void Speedometer_shows_mph_once_the_menu_switched_to_it()
+    {
+        World.Load("menu");
+        World.Do("call MenuController.Check");
+        Begin();
+        World.Do("slide Handle 0.8", "wait 3");
+        Assert.Equal((P.trainController.speed * 2.237f).ToString("0.0") + "\n", GameObject.Find("Speedometer").GetComponent<TextMesh>().text);
     }
 
     [Fact]
@@ -201,6 +212,41 @@ public class GameTests
         Assert.Equal(8, Gc.passangersTransfered);
         Assert.True(Until(() => riders.All(r => r == null), 15));
         Assert.Null(EngineLoop.LastError);
+    }
+
+    // From the 4th stop on the same station model comes round again: the riders from the stop
+    // before still all get off, and every waiting passenger boards.
+    [Fact]
+    public void Every_stop_lets_off_the_last_riders_and_boards_all_who_wait()
+    {
+        Begin();
+        int waiting = WayController.Instance.StationBlock[0].GetComponentInChildren<PassangerSpawner>().NumPeoples;
+        var stops = new List<string>();
+        for (int i = 0; i < 6; i++)
+        {
+            ToStation();
+            stops.Add(P.currentStation.name);
+            World.Do("click DoorsButton", "wait 7");
+            Assert.Equal(waiting, Gc.passangersInTrain);
+            World.Do("click DoorsButton", "wait 1");
+        }
+        Assert.Equal(new[] { "Station0", "Station1", "Station2", "Station1", "Station1", "Station1" }, stops);
+        Assert.Null(EngineLoop.LastError);
+    }
+
+    [Fact]
+    public void Passengers_wait_inside_the_platform_of_a_turned_station()
+    {
+        World.Load("game0");
+        var block = WayController.Instance.StationBlock[0];
+        block.transform.rotation = Quaternion.Euler(0, 40, 0);
+        var spawner = block.GetComponentInChildren<PassangerSpawner>();
+        var box = spawner.col;
+        foreach (var p in spawner.SpawnPassangers(0, block.GetComponent<Station>()))
+        {
+            var local = box.transform.InverseTransformPoint(p.transform.position) - box.center;
+            Assert.True(Mathf.Abs(local.x) <= box.size.x / 2 && Mathf.Abs(local.z) <= box.size.z / 2);
+        }
     }
 
     [Fact]

@@ -19,11 +19,12 @@ public class ServicesTests
         var shop = World.Get<ShopSubway>();
         var beijing = World.Get<ShopBeijing>();
         var hp = World.Get<HPRemove>();
-        Assert.Equal(new[] { "$1.99", "$0.99", "$2.99", "$4.99" }, shop.prices.Take(4).Select(p => p.text));
-        Assert.All(shop.prices, p => Assert.True(p.enabled));
-        Assert.All(shop.NoInternet, g => Assert.False(g.activeSelf));
-        Assert.Equal("$2.99", beijing.Price.text);
-        Assert.False(beijing.NoInternet.enabled);
+        // Offline the store's start-up fails: no prices, the "no internet" rows instead.
+        Assert.Equal(Online, DDDStoreManager.Instance.inited);
+        if (Online) Assert.Equal(new[] { "$1.99", "$0.99", "$2.99", "$4.99", "$2.99" }, shop.prices.Take(4).Select(p => p.text).Append(beijing.Price.text));
+        Assert.All(shop.prices, p => Assert.Equal(Online, p.enabled));
+        Assert.All(shop.NoInternet, g => Assert.Equal(!Online, g.activeSelf));
+        Assert.Equal((Online, !Online), (beijing.Price.enabled, beijing.NoInternet.enabled));
         int gold = Stats.Gold, silver = Stats.Silver, exp = Stats.Exp;
         World.Do("call ShopSubway.BuyPack 1", "call ShopSubway.BuyPack 3", "call ShopSubway.NoAds", "call ShopSubway.Restore",
             "call ShopBeijing.BuyTrain", "call ShopBeijing.BuyNoAds", "call ShopBeijing.Restore", "call HPRemove.Remove",
@@ -96,11 +97,7 @@ public class ServicesTests
         World.Do("call Tumbler.Click", "call Tumbler.Click", "call Tumbler.Click", "call Tumbler.Click", "wait 8");
         var banner = World.Get<BannerManual>();
         var menuMusic = MenuMusic.Instance.gameObject;
-        banner.ShowBanner();
-        Assert.False(music.activeSelf || menuMusic.activeSelf);
-        World.Do("wait 0.1");
-        Assert.True(music.activeSelf && menuMusic.activeSelf);
-        World.Do("call BannerManual.OnCross", "wait 0.1");
+        World.Do("call BannerManual.ShowBanner", "wait 0.1");
         Assert.Equal(NGameMenu.NGameMenuState.Pause, NGameMenu.Instance.State);
         Assert.All(banner.img, i => Assert.False(i.enabled));
         Assert.False(music.activeSelf || menuMusic.activeSelf);
@@ -139,6 +136,8 @@ public class ServicesTests
         Assert.True(timer.ActiveButton.activeSelf);
         Assert.False(timer.TimerObj.activeSelf);
         Assert.Equal(0, PlayerPrefs.GetInt("timerReward"));
+        World.Do("call timerContent.Set", "call timerContent.timerActivate");
+        Assert.True(timer.textTimer.enabled);
 
         var daily = World.Get<DailyContract>();
         foreach (var g in new[] { daily.Menu, daily.AgreeImage, daily.ResumeButton }) g.SetActive(false);

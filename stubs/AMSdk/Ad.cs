@@ -38,7 +38,12 @@ namespace AMEvents
 
             public static void ShowInterstitial()
             {
-                if (Banner.IsAdDisabled()) return;
+                if (Banner.IsAdDisabled())
+                {
+                    Debug.Log("[Ad] interstitial skipped: ads are off");
+                    return;
+                }
+                Debug.Log("[Ad] interstitial shown");
                 if (Impression != null) Impression();
                 if (Finished != null) Finished();
             }

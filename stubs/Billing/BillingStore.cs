@@ -1,5 +1,6 @@
-// Stands in for the platform billing plug-in behind DDDStoreBase: it initializes, answers every Buy
-// unpaid and restores nothing. Only a test's own call of Purchase(item) marks an item bought.
+// Stands in for the platform billing plug-in behind DDDStoreBase: it initializes when the machine is
+// online (offline its start-up fails), answers every Buy unpaid and restores nothing. Only a test's
+// own call of Purchase(item) marks an item bought.
 using System;
 using UnityEngine;
 
@@ -7,7 +8,8 @@ public class BillingStore : DDDStoreBase
 {
     public void Init()
     {
-        Initialized();
+        if (AMUtils.AMNetwork.IsConnected()) Initialized();
+        else InitializeFailed();
     }
 
     public override void Buy(DDDItemBase i, Action<DDDItemBase> c, Action<DDDItemBase> f)
