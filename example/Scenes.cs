@@ -156,6 +156,8 @@ public static class Scenes
         var front = Add<FrontCamera>("FrontCamera");
         front.FrontCam = Add<Camera>("FrontCam", front.transform).gameObject;
         front.FrontCam.AddComponent<TweenPosition>().enabled = false;
+        // In front of each of the four trains standing side by side in the hall.
+        front.frontCamPos = Enumerable.Range(0, 4).Select(i => Go("FrontCamPos" + i, front.transform, 6 * i, 2, 9).transform).ToArray();
         Fill(front);
         var menu = Add<MenuController>("MenuController");
         menu.scoresController = scores;
@@ -355,7 +357,8 @@ public static class Scenes
         var skins = Add<SkinLoader>("SkinLoader");
         skins.ChangeSkinTrain = trains.Select(t => t.transform.Find("Body").GetComponent<Renderer>()).ToArray();
         skins.train3 = skins.ChangeSkinTrain[2];
-        Add<DepoDestroyer>("Depot").distanceDestroy = 300;
+        var depot = Add<DepoDestroyer>("Depot");
+        depot.distanceDestroy = 300;
         Add<TTriggerManager>("TTriggerManager");
 
         var hud = Go("HUD");
@@ -404,14 +407,73 @@ public static class Scenes
         Fill(Add<BannerManual>("AdButton", hud.transform));
         On<CameraButtonGUIButtonAutoAssigner>(Add<UIButton>("CameraButton", hud.transform)).methodName = "CamButtonClick";
         On<CameraSwitch>(Add<UIButton>("ChangeCamButton", hud.transform));
-        Fill(Add<Semaphore>("Semaphore"));
+        Fill(Add<Semaphore>("Semaphore", null, 2.5f, 0, 98));
         Fill(Add<Minimap>("Minimap"));
         Fill(Add<TCamera>("OrbitCamera"));
-        Fill(Add<LookAtEr>("LookAt"));
-        Fill(Add<WorkerController>("Worker"));
-        Fill(Add<RandomActivator>("RandomActivator"));
+        Fill(Add<LookAtEr>("LookAt", null, -4, 2.5f, 60)).target = nose;
+        Scenery(root, depot.transform, spawns.spawners);
+        EventRoute(route, spawns.spawners[1], hud);
         Fill(Add<BlackScreenController>("BlackScreen"));
         Fill(Add<StationStopPointVizualizer>("StopPoint")).curve = new AnimationCurve(new Keyframe(0, 0.2f), new Keyframe(1, 1));
         Add<Cheat>("Cheat");
+    }
+
+    // A route trigger (TTrigger) across the track at z whose onEnter makes the call.
+    static TTrigger RouteTrigger(string name, float z, float length, UnityEngine.Events.UnityAction call)
+    {
+        var t = Add<TTrigger>(name, null, 0, 0, z);
+        Box(t, 4, 4, length, true, 2);
+        t.onEnter.AddListener(call);
+        return t;
+    }
+
+    // The hand-laid start: the depot yard (the train stands in daylight there, so its trigger sets the
+    // day sky at the spawn), its buffer stop behind the train and the departure sound; the tunnel portal
+    // (night sky); a lit stretch, the brakes' sound before the first station, the lamps, the worker in
+    // the yard. The start and the first two stretches are laid straight (z 30..550), so fixed points hold.
+    static void Scenery(Transform root, Transform depot, List<TrainSpawner> spawners)
+    {
+        var sky = Fill(Add<SkyBoxSetter>("Sky"));
+        var day = RouteTrigger("DayTrigger", 20, 20, sky.BeginDay);
+        var night = RouteTrigger("NightTrigger", 50, 2, sky.BeginNight);
+        foreach (var s in spawners) s.triggers.AddRange(new[] { day, night });
+        Box(Add<EndLevelTrain>("BufferStop", depot, 0, 0, 6), 4, 4, 2, true, 2);
+        Box(Add<EventSound>("DepartSound", depot, 0, 0, 36), 4, 4, 2, true, 2).GetComponent<EventSound>().isStart = true;
+        Box(Add<EventSound>("BrakeSound", root, 0, 0, 190), 4, 4, 2, true, 2);
+        Box(Add<LightZone>("LightZone", root, 0, 0, 125), 4, 4, 10, true, 2);
+        var lamps = Add<RandomActivator>("RandomActivator");
+        lamps.Items = Enumerable.Range(0, 30).Select(i => Go("Lamp" + i, lamps.transform, -2.2f, 3.5f, 5 * i)).ToArray();
+        foreach (var l in lamps.Items) l.SetActive(false);
+        var worker = Add<WorkerController>("Worker", depot, -10, 0, 15);
+        worker.points = new[] { -5f, 5f }.SelectMany(x => new[] { -6f, 6f }.Select(z => Go("WorkerPoint", worker.transform, x, 0, z).transform)).ToArray();
+        Fill(worker);
+    }
+
+    // The oncoming train on the depot's second route (spawner 1; its triggers are the only ones enabled
+    // there, so the menu's rounds on spawner 0 never meet it): past the start the semaphore shows stop and
+    // the train comes on at 15 m/s from z 170; it leaves our track at the siding (z 100), which the player
+    // reaches first unless stopped at the signal; the semaphore goes dark at z 195.
+    static void EventRoute(RouteController route, TrainSpawner spawner, GameObject hud)
+    {
+        var prefab = EngineLoop.MakePrefab(Go("OncomingTrain"));
+        prefab.AddComponent<Train>().canMove = true;
+        On<Rigidbody>(prefab.transform).isKinematic = true;
+        Box(prefab.transform, 3, 4, 20, false, 2);
+        Add<MeshRenderer>("Body", prefab.transform).sharedMaterials = Mats(2);
+        var engine = prefab.AddComponent<TrainEngineRelease>();
+        engine.follower = route;
+        engine.isEventTrain = true;
+        var ev = Add<EventTrain>("EventTrain");
+        ev.prefab = prefab;
+        ev.speed = 15;
+        ev.trainSpawner = Go("OncomingSpawn", ev.transform, 0, 0, 170).transform;
+        ev.trainSpawner.rotation = Quaternion.Euler(0, 180, 0);
+        ev.minimap = Go("EventMap", hud.transform); // the HUD's track map, shown while the train comes on
+        var start = RouteTrigger("EventStart", 60, 2, ev.Activate);
+        ev.enemyTrainTrigger = RouteTrigger("Siding", 100, 2, ev.PathCleared);
+        var end = RouteTrigger("EventEnd", 195, 2, ev.Deactivate);
+        ev.triggers = new[] { ev.enemyTrainTrigger, end };
+        spawner.triggers.AddRange(new[] { start, ev.enemyTrainTrigger, end });
+        Fill(ev);
     }
 }

@@ -116,6 +116,7 @@ public class GameTests
         World.Do("wait 4");
         Assert.Contains(way.StationBlock[0], way.CurrentBlock);
         Assert.Equal(1, way.StationsCount);
+        Assert.False(World.Get<EventTrain>().enemyTrainTrigger.enabled || World.Get<EventTrain>().minimap.activeSelf);
         Assert.True(first.transform.parent == way.ListTransform ? !first.Model.activeSelf : first.transform.position.z > 250);
         Assert.Null(EngineLoop.LastError);
     }
@@ -306,8 +307,8 @@ public class GameTests
         World.Do("wait 0.1");
         Assert.True(c.canSwitchCamera && rainy.rain.activeSelf);
         var look = World.Get<LookAtEr>(); var map = World.Get<Minimap>();
-        look.transform.position = P.transform.position + new Vector3(10, 0, 0);
-        look.target = P.transform;
+        Assert.Same(P.transform, look.target.parent);
+        look.transform.position = look.target.position + new Vector3(10, 0, 0);
         Minimap small = null;
         EngineLoop.Build(() => { small = Scenes.Fill(new GameObject("SmallMap").AddComponent<Minimap>()); small.position = new Vector2(0.2f, 0.2f); small.size = 0.2f; });
         World.Do("wait 0.1");
@@ -323,8 +324,7 @@ public class GameTests
         Begin();
         var c = P.trainUserController; var lights = World.Get<TrainLights>();
         lights.stationIntensity = 3;
-        LightZone zone = null;
-        EngineLoop.Build(() => zone = Trigger<LightZone>("LightZone", 100, 10));
+        var zone = World.Get<LightZone>();
         Assert.True(c.Lights.All(l => l.activeSelf) && GameObject.Find("LightsOn") != null);
         World.Do("slide Handle 0.5");
         Assert.True(Until(() => GameObject.Find("LightsOn") == null, 5));
@@ -343,52 +343,30 @@ public class GameTests
         Assert.Null(EngineLoop.LastError);
     }
 
+    // On the depot's second route: stopped at the signal, the oncoming train leaves at the siding.
     [Theory, InlineData(false), InlineData(true)]
-    public void Event_train_shows_stop_comes_on_and_hitting_it_loses_the_round(bool cleared)
+    public void Event_train_shows_stop_comes_on_and_hitting_it_loses_the_round(bool stop)
     {
-        SceneManager.LoadScene("game0");
-        EventTrain ev = null; TTrigger start = null, otherRoute = null;
-        bool otherFired = false;
-        EngineLoop.Build(() =>
-        {
-            var prefab = EngineLoop.MakePrefab(new GameObject("EventTrain"));
-            prefab.AddComponent<Train>().canMove = true;
-            prefab.AddComponent<Rigidbody>().isKinematic = true;
-            var box = prefab.AddComponent<Collider>();
-            box.size = new Vector3(3, 4, 20); box.center = new Vector3(0, 2, 0);
-            var engine = prefab.AddComponent<TrainEngineRelease>();
-            engine.isEventTrain = true; engine.follower = Object.FindObjectOfType<RouteController>();
-            ev = Scenes.Fill(new GameObject("Event").AddComponent<EventTrain>());
-            ev.prefab = prefab; ev.speed = 15;
-            ev.trainSpawner.position = new Vector3(0, 0, 180); ev.trainSpawner.rotation = Quaternion.Euler(0, 180, 0);
-            start = Trigger<TTrigger>("EventStart", 60);
-            start.onEnter.AddListener(ev.Activate);
-            ev.enemyTrainTrigger = Trigger<TTrigger>("Siding", cleared ? 130 : -100);
-            ev.enemyTrainTrigger.onEnter.AddListener(ev.PathCleared);
-            var end = Trigger<TTrigger>("EventEnd", cleared ? 195 : -100);
-            end.onEnter.AddListener(ev.Deactivate);
-            ev.triggers = new[] { ev.enemyTrainTrigger };
-            otherRoute = Trigger<TTrigger>("OtherRoute", 40);
-            otherRoute.onEnter.AddListener(() => otherFired = true);
-            GameObject.Find("Spawner0").GetComponent<TrainSpawner>().triggers = new List<TTrigger> { start, ev.enemyTrainTrigger, end };
-        });
-        EngineLoop.Step();
-        Assert.True(start.enabled && start.activated && !otherRoute.enabled);
-        Assert.True(Semaphore.Instance.Go.Concat(Semaphore.Instance.Stop).All(l => !l.activeSelf) && !ev.minimap.activeSelf);
-        Switches();
+        TrainSpawnManager.currentSpawner = 1;
+        Begin();
+        var ev = World.Get<EventTrain>(); var sem = Semaphore.Instance;
+        Assert.True(ev.enemyTrainTrigger.enabled && ev.enemyTrainTrigger.activated);
+        Assert.True(sem.Go.Concat(sem.Stop).All(l => !l.activeSelf) && !ev.minimap.activeSelf);
         World.Do("slide Handle 0.6");
         Assert.True(Until(() => ev.minimap.activeSelf, 10));
         var oncoming = Object.FindObjectsOfType<Train>().Single(t => t != P);
-        Assert.True(Semaphore.Instance.Stop.All(l => l.activeSelf) && Semaphore.Instance.Go.All(l => !l.activeSelf));
+        Assert.True(sem.Stop.All(l => l.activeSelf) && sem.Go.All(l => !l.activeSelf));
         Assert.Same(oncoming.transform, ev.enemyTrainTrigger.criteria);
         float z = oncoming.transform.position.z;
         World.Do("wait 0.5");
         Assert.Equal(z - 7.5f, oncoming.transform.position.z, 0.35);
-        if (cleared)
+        if (stop)
         {
+            World.Do("slide Handle 0");
             Assert.True(Until(() => oncoming == null, 10));
-            Assert.True(Semaphore.Instance.Go.All(l => l.activeSelf) && !ev.minimap.activeSelf);
-            Assert.True(Until(() => !Semaphore.Instance.Go[0].activeSelf, 10));
+            Assert.True(sem.Go.All(l => l.activeSelf) && !ev.minimap.activeSelf);
+            World.Do("slide Handle 0.6");
+            Assert.True(Until(() => !sem.Go[0].activeSelf, 15));
             World.Do("wait 2");
             Assert.Equal(NGameMenu.NGameMenuState.InGame, NGameMenu.Instance.State);
         }
@@ -397,7 +375,6 @@ public class GameTests
             Assert.True(Until(() => NGameMenu.Instance.State == NGameMenu.NGameMenuState.Loss, 10));
             Assert.True(UICoinCounter.Instance.GameOver && Gc.FinishStatus);
         }
-        Assert.False(otherFired);
         Assert.Null(EngineLoop.LastError);
     }
 
@@ -406,18 +383,10 @@ public class GameTests
     {
         Begin();
         var worker = World.Get<WorkerController>(); var tex = ChangeTexture.Instance; var stop = World.Get<StationStopPointVizualizer>();
-        for (int i = 0; i < 4; i++) worker.points[i].position = new Vector3(i % 2 == 0 ? 20 : -20, 0, 20 * i);
         var from = worker.worker.transform.position;
-        RandomActivator rnd = null; SkyBoxSetter sky = null; CutSceneItem cut = null; EventSound sound = null;
-        EngineLoop.Build(() =>
-        {
-            rnd = new GameObject("Lamps").AddComponent<RandomActivator>();
-            rnd.Items = Enumerable.Range(0, 30).Select(i => new GameObject("Lamp")).ToArray();
-            foreach (var l in rnd.Items) l.SetActive(false);
-            sky = Scenes.Fill(new GameObject("Sky").AddComponent<SkyBoxSetter>());
-            cut = Scenes.Fill(new GameObject("Cut").AddComponent<CutSceneItem>());
-            sound = Trigger<EventSound>("Brakes", 70);
-        });
+        var rnd = World.Get<RandomActivator>(); var sky = World.Get<SkyBoxSetter>(); var sound = GameObject.Find("DepartSound");
+        CutSceneItem cut = null;
+        EngineLoop.Build(() => cut = Scenes.Fill(new GameObject("Cut").AddComponent<CutSceneItem>()));
         World.Get<BlackScreenController>().alpha = 0.7f;
         SoundPlayer.Instance.source.Stop();
         DepoDestroyer.Instance.distanceDestroy = 40;
@@ -433,10 +402,7 @@ public class GameTests
             Assert.Same(tex.textureFloor[i % 4], tex.Station.sharedMaterials[4].GetTexture("_MainTex"));
             tex.ChangeColor();
         }
-        sky.BeginDay();
         Assert.Same(sky.day, RenderSettings.skybox);
-        sky.BeginNight();
-        Assert.Same(sky.night, RenderSettings.skybox);
         foreach (var k in new[] { 0, 1, 2, 0 })
         {
             cut.SelectRandomCam();
@@ -448,7 +414,8 @@ public class GameTests
         World.Do("slide Handle 0.8");
         Assert.True(Until(() => sound == null, 10));
         Assert.True(SoundPlayer.Instance.source.isPlaying);
-        Assert.Null(GameObject.Find("Depot"));
+        Assert.True(Until(() => RenderSettings.skybox == sky.night, 5));
+        Assert.True(Until(() => GameObject.Find("Depot") == null, 5));
         Assert.True(Until(() => Time.timeSinceLevelLoad % 2 > 0.2f && Time.timeSinceLevelLoad % 2 < 0.6f, 3));
         Assert.Equal(0.2f + 0.8f * (Time.timeSinceLevelLoad % 2), stop.mat.color.a, 0.01);
         Assert.Null(EngineLoop.LastError);
@@ -458,13 +425,9 @@ public class GameTests
     public void Auto_stop_and_end_of_line_triggers_halt_the_train()
     {
         Begin();
-        AutoStopTrigger auto = null; EndLevelTrain end = null;
-        EngineLoop.Build(() =>
-        {
-            auto = Trigger<AutoStopTrigger>("AutoStop", 70);
-            auto.Activated = true;
-            end = Trigger<EndLevelTrain>("EndOfLine", 150);
-        });
+        AutoStopTrigger auto = null;
+        EngineLoop.Build(() => { auto = Trigger<AutoStopTrigger>("AutoStop", 70); auto.Activated = true; });
+        World.Get<EndLevelTrain>().transform.position = new Vector3(0, 0, 150); // the buffer stop, as if ahead
         World.Do("slide Handle 0.8");
         Assert.True(Until(() => !P.canMove, 15));
         World.Do("wait 0.1");
