@@ -1,5 +1,6 @@
-// The host's part: one command a line (call, click, cross, slide, key, wait, show), frames in between.
+// The host's part: one command a line (call, click, cross, slide, key, axis, button, wait, load, show), frames in between.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
@@ -32,6 +33,9 @@ public static class Host
                 case "cross": AMEvents.Ad.ClickCross(); break;
                 case "slide": Find(p[1]).GetComponent<Slider>().value = float.Parse(p[2], CultureInfo.InvariantCulture); break;
                 case "key": Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), p[1], true)); break;
+                case "axis": Input.SetAxis(p[1], float.Parse(p[2], CultureInfo.InvariantCulture)); break;
+                case "button": Input.SetButton(p[1], p[2] == "1"); break;
+                case "load": SceneManager.LoadScene(p[1]); break;
                 case "wait": Wait(float.Parse(p[1], CultureInfo.InvariantCulture)); return;
                 case "show": Show(); return;
                 default: Console.WriteLine("unknown command " + p[0]); return;
@@ -43,8 +47,10 @@ public static class Host
     }
 
     // What a UI button's OnClick does: the public method on the scene's active component of that type.
+    // AccessPack credits a purchase: only the store's success callback runs it.
     static void Call(string target, int? arg)
     {
+        if (target == "ShopSubway.AccessPack") throw new Exception("only the store's success callback credits a pack");
         int dot = target.LastIndexOf('.');
         var type = typeof(GameController).Assembly.GetType(target.Substring(0, dot), true);
         var m = type.GetMethods().First(x => x.Name == target.Substring(dot + 1) && x.GetParameters().Length == (arg == null ? 0 : 1));
@@ -78,7 +84,8 @@ public static class Host
         if (now != scene) Console.WriteLine("[scene " + (scene = now) + "]");
     }
 
-    // What the screen shows: the texts of the active labels, UI texts and text meshes.
+    // What the screen shows: the texts of the active labels, UI texts and text meshes; then the player
+    // train's paint, the active cameras, the objects whose tweens play and the ball's position.
     public static void Show()
     {
         Console.WriteLine("[" + SceneManager.GetActiveScene().name + "]");
@@ -87,5 +94,25 @@ public static class Host
             .Concat(UnityEngine.Object.FindObjectsOfType<TextMesh>().Select(t => (t.name, t.text)));
         foreach (var (name, text) in texts)
             if (!string.IsNullOrEmpty(text)) Console.WriteLine("  " + name + ": " + text.Replace("\n", " ").Trim());
+        if (Train.player)
+        {
+            var paint = Train.player.GetComponentsInChildren<Renderer>().SelectMany(r => r.sharedMaterials)
+                .Select(m => m ? m.GetTexture("_MainTex") : null).FirstOrDefault(t => t);
+            Console.WriteLine("  " + Train.player.name + " paint: " + (paint ? paint.name : "none"));
+        }
+        Line("camera", UnityEngine.Object.FindObjectsOfType<Camera>().Where(c => c.enabled).Select(c => c.name).Distinct());
+        Line("tweens", UnityEngine.Object.FindObjectsOfType<UITweener>().Where(t => t.enabled).Select(t => (t.transform.parent ? t.transform.parent.name + "/" : "") + t.name).Distinct());
+        var ball = UnityEngine.Object.FindObjectOfType<Ball>();
+        if (ball) Console.WriteLine("  " + ball.name + " at " + Vec(ball.transform.position));
+    }
+
+    static void Line(string what, IEnumerable<string> names)
+    {
+        if (names.Any()) Console.WriteLine("  " + what + ": " + string.Join(", ", names));
+    }
+
+    static string Vec(Vector3 v)
+    {
+        return string.Format(CultureInfo.InvariantCulture, "({0:F2}, {1:F2}, {2:F2})", v.x, v.y, v.z);
     }
 }

@@ -11,6 +11,10 @@ public static class Scenes
 {
     static readonly string[] Sounds = { "cashier", "coins", "doorclose", "indicators", "metroarrive", "metrostart2", "speed_ticket", "startengine", "train_pneumo", "train_stop", "tumbler", "click" };
     static readonly int[] LineStations = { 12, 3, 3, 4 };
+    // The finish: the station model WayController lays as a line's last station (station n on model n
+    // for 0 and 2, on model 1 otherwise), so model 1 on lines 0 and 3 (which also serves their middle
+    // stations) and model 2 on lines 1 and 2.
+    static readonly int[] FinishModel = { 1, 2, 2, 1 };
     static int pooled;
 
     public static void RegisterAll()
@@ -19,6 +23,7 @@ public static class Scenes
         EngineLoop.RegisterScene("menu", Menu);
         EngineLoop.RegisterScene("depo", Depo);
         for (int i = 0; i < 4; i++) { int line = i; EngineLoop.RegisterScene("game" + i, () => Game(line)); }
+        EngineLoop.RegisterScene("ball", Ball);
     }
 
     static GameObject Go(string name, Transform parent = null, float x = 0, float y = 0, float z = 0)
@@ -197,6 +202,17 @@ public static class Scenes
         Fill(ui);
     }
 
+    // The Standard Assets sample: a ball rolled by the input, seen by the main camera behind it.
+    static void Ball()
+    {
+        var cam = Add<Camera>("Camera", null, 0, 3, -6);
+        cam.gameObject.tag = "MainCamera";
+        var ball = Add<Rigidbody>("Ball", null, 0, 0.5f, 0);
+        cam.transform.LookAt(ball.transform);
+        On<Ball>(ball);
+        On<BallUserControl>(ball);
+    }
+
     // A train as its prefab holds it: body, passenger holder (targets and trigger), doors and exit nodes
     // on both sides, cab camera and lights. In the game it drives along the route; in the depot
     // (route null) it is a preview model with the older controller.
@@ -283,8 +299,9 @@ public static class Scenes
         return Fill(b);
     }
 
-    // A station block: the train stops at its middle, passengers wait on the left platform.
-    static TileBlock StationBlock(Transform pool, int i, Transform player, PassangerController passenger)
+    // A station block: the train stops at its middle, passengers wait on the left platform; on the
+    // finish model its enter trigger is marked finish.
+    static TileBlock StationBlock(Transform pool, int i, Transform player, PassangerController passenger, bool finish)
     {
         var b = Block(pool, "Station" + i, TileBlock.TypeBlock.Station, 100, 0, player, 20, 60, 100);
         b.WayPoints[1].GetComponent<itemWay>().AutoStop = true;
@@ -296,11 +313,12 @@ public static class Scenes
         st.spawnPoints = new[] { Go("Way out", b.transform, -9, 0, 35).transform, Go("Way out", b.transform, -9, 0, 70).transform };
         var spawner = Add<PassangerSpawner>("Platform", b.transform, -5, 0, 52);
         spawner.col = Box(spawner, 3, 1, 20, false, 0.5f);
-        spawner.NumPeoples = 4;
+        spawner.NumPeoples = 20;
         spawner.passangerPrefabs = new[] { passenger };
         var enter = Add<StationEnter>("EnterTrigger", b.transform, 0, 0, 2);
         var exit = Add<StationEnter>("ExitTrigger", b.transform, 0, 0, 98);
         enter.enter = enter.isParent = exit.isParent = exit.generateColor = true;
+        enter.finish = finish;
         var doors = Add<OpenDoorStations>("DoorsTrigger", b.transform, 0, 0, 52);
         Box(enter, 4, 4, 4, true, 2); Box(exit, 4, 4, 4, true, 2); Box(doors, 4, 4, 40, true, 2);
         b.TriggersStation = new[] { enter.gameObject, exit.gameObject, doors.gameObject };
@@ -340,7 +358,7 @@ public static class Scenes
         var passenger = EngineLoop.MakePrefab(Go("Passenger")).AddComponent<PassangerController>();
         Box(passenger, 0.5f, 1.8f, 0.5f, false, 0.9f);
         On<NavMeshAgent>(passenger).speed = 3;
-        for (int i = 0; i < 3; i++) way.StationBlock.Add(StationBlock(way.ListTransform, i, nose, passenger));
+        for (int i = 0; i < 3; i++) way.StationBlock.Add(StationBlock(way.ListTransform, i, nose, passenger, i == FinishModel[line]));
 
         var trains = Enumerable.Range(0, 4).Select(i => TrainPrefab("Train" + i, 30 + 10 * i, route, route.target)).ToList();
         var spawns = Add<TrainSpawnManager>("TrainSpawnManager");

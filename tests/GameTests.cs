@@ -159,7 +159,7 @@ public class GameTests
         var st = P.currentStation;
         Assert.Equal("Station0", st.name);
         Assert.True(st.HasAnyPassangersToGoToTrain());
-        Assert.Equal(4, Object.FindObjectsOfType<PassangerController>().Length);
+        Assert.Equal(20, Object.FindObjectsOfType<PassangerController>().Length);
         Assert.True(Until(() => !P.canMove));
         World.Do("wait 0.1");
         Assert.Equal(0, P.trainController.speed);
@@ -173,13 +173,13 @@ public class GameTests
         var cab = P.trainUserController.camInside.gameObject;
         Assert.True(st.stationCamera.gameObject.activeSelf && !cab.activeSelf);
         Assert.True(DoorsController.Instance.isLeftDoorsOpen() && !DoorsController.Instance.isRightDoorsOpen());
-        Assert.Equal(4, Gc.passangersInTrain);
-        Assert.Equal(4, Gc.passangersTransfered);
-        Assert.Equal(4, P.holder.passangers.Count);
-        Assert.Equal("4", World.Text("Passengers"));
+        Assert.Equal(20, Gc.passangersInTrain);
+        Assert.Equal(20, Gc.passangersTransfered);
+        Assert.Equal(20, P.holder.passangers.Count);
+        Assert.Equal("20", World.Text("Passengers"));
         Assert.False(st.HasAnyPassangersToGoToTrain());
         World.Do("call PeopleInTrain.CheckPeopleAfter");
-        Assert.Equal(4, P.holder.GetComponent<PeopleInTrain>().peopleInTrain.Count(g => g.activeSelf));
+        Assert.Equal(8, P.holder.GetComponent<PeopleInTrain>().peopleInTrain.Count(g => g.activeSelf));
         World.Do("click DoorsButton", "wait 1");
         Assert.True(Gc.Handle.activeSelf && P.canMove && TrainSpeedControlManager.Instance.outOfStation);
         Assert.True(cab.activeSelf && !st.stationCamera.gameObject.activeSelf);
@@ -197,8 +197,8 @@ public class GameTests
         Assert.All(riders, r => Assert.True(r.state == PassangerController.PState.goindOutside && r.transform.position.x < 0));
         Assert.DoesNotContain(riders[0], P.holder.passangers);
         World.Do("wait 8");
-        Assert.Equal(4, Gc.passangersInTrain);
-        Assert.Equal(8, Gc.passangersTransfered);
+        Assert.Equal(20, Gc.passangersInTrain);
+        Assert.Equal(40, Gc.passangersTransfered);
         Assert.True(Until(() => riders.All(r => r == null), 15));
         Assert.Null(EngineLoop.LastError);
     }
@@ -206,10 +206,11 @@ public class GameTests
     [Fact]
     public void End_station_opens_the_choose_window_then_the_round_pays_out_continues_and_returns_to_the_menu()
     {
-        Begin();
-        Gc.tutorialPassangersTransferedToWin = 8;
-        WayController.Instance.StationBlock[1].GetComponentsInChildren<StationEnter>().First(e => e.enter).finish = true;
-        ToStation(); Board(); ToStation();
+        // Line 1 ends at its third station.
+        World.Load("game1"); Switches();
+        ToStation(); Board(); ToStation(); Board();
+        Assert.Equal(0, Gc.tripsNow);
+        ToStation();
         Assert.Equal(1, Gc.tripsNow);
         var log = new StringWriter(); var console = Console.Out;
         Console.SetOut(log);
@@ -218,11 +219,11 @@ public class GameTests
         World.Do("wait 8", "call ChooseWindow.DoneWork");
         var coins = UICoinCounter.Instance; var sounds = World.Get<WinLooseSounds>();
         Assert.Equal(NGameMenu.NGameMenuState.Win, NGameMenu.Instance.State);
-        Assert.Equal(64, Stats.Exp);
-        Assert.Equal(40, Stats.Silver);
-        Assert.Equal(8, Stats.TotalPassangers);
-        Assert.Equal(new[] { 1, 8, 0 }, new[] { "trips", "passengers", "tickets" }.Select(k => PlayerPrefs.GetInt(k)));
-        Assert.Equal(new[] { "8", "0", "+64", "+40" }, new[] { coins.passangersLabel, coins.ticketsLabel, coins.expLabel, coins.silverLabel }.Select(l => l.text));
+        Assert.Equal(320, Stats.Exp);
+        Assert.Equal(200, Stats.Silver);
+        Assert.Equal(40, Stats.TotalPassangers);
+        Assert.Equal(new[] { 1, 40, 0 }, new[] { "trips", "passengers", "tickets" }.Select(k => PlayerPrefs.GetInt(k)));
+        Assert.Equal(new[] { "40", "0", "+320", "+200" }, new[] { coins.passangersLabel, coins.ticketsLabel, coins.expLabel, coins.silverLabel }.Select(l => l.text));
         Assert.True(sounds.win.gameObject.activeSelf && !sounds.loose.gameObject.activeSelf);
         Assert.Equal(0, Gc.ControlsWidget.alpha);
         string time = World.Text("Timer"), clock = GameObject.Find("Clock").GetComponent<TextMesh>().text;
@@ -534,7 +535,7 @@ public class GameTests
         st.leftDoors = false; st.rightDoors = true;
         ToStation();
         var riders = P.holder.passangers.ToList();
-        Assert.Equal(4, riders.Count);
+        Assert.Equal(20, riders.Count);
         World.Do("click DoorsButton");
         Assert.True(Until(() => riders.All(r => r.state == PassangerController.PState.goindOutside), 5));
         World.Do("wait 0.3");

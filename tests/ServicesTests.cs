@@ -267,19 +267,14 @@ public class ServicesTests
     [Fact]
     public void Ball_rolls_and_jumps_from_the_input_relative_to_the_camera()
     {
-        var cam = new GameObject("MainCamera").AddComponent<Camera>();
-        cam.transform.rotation = Quaternion.Euler(0, 90, 0);
-        var go = new GameObject("Ball");
-        go.AddComponent<Rigidbody>();
-        go.AddComponent<Ball>();
-        go.AddComponent<BallUserControl>();
-        Input.SetAxis("Vertical", 1);
-        World.Do("wait 0.5");
+        World.Load("ball");
+        var go = World.Get<Ball>().gameObject;
+        Camera.main.transform.rotation = Quaternion.Euler(0, 90, 0);
+        World.Do("axis Vertical 1", "wait 0.5");
         Assert.True(go.transform.position.x > 0.1f);
         Assert.Equal(0, go.transform.position.z, 3);
         Assert.Equal(0, go.GetComponent<Rigidbody>().velocity.y, 3);
-        Input.SetButton("Jump", true);
-        World.Do("wait 0.05");
+        World.Do("button Jump 1", "wait 0.05");
         Assert.True(go.GetComponent<Rigidbody>().velocity.y > 0);
     }
 }
