@@ -313,6 +313,7 @@ public static class Scenes
         st.spawnPoints = new[] { Go("Way out", b.transform, -9, 0, 35).transform, Go("Way out", b.transform, -9, 0, 70).transform };
         var spawner = Add<PassangerSpawner>("Platform", b.transform, -5, 0, 52);
         spawner.col = Box(spawner, 3, 1, 20, false, 0.5f);
+        // Two platforms' worth (40) reach the 30 a round from the menu needs; 20 fit the smallest train (30).
         spawner.NumPeoples = 20;
         spawner.passangerPrefabs = new[] { passenger };
         var enter = Add<StationEnter>("EnterTrigger", b.transform, 0, 0, 2);
