@@ -157,10 +157,14 @@ public static class Scenes
         Fill(Add<InfoTrainsData>("InfoTrainsData"));
         var cuts = Add<CutScenesMenu>("CutScenesMenu");
         cuts.cameraItems = Enumerable.Range(0, 4).Select(i => Fill(Add<CutSceneItem>("CutScene" + i, cuts.transform))).ToArray();
+        foreach (var cam in cuts.cameraItems.SelectMany(c => c.listCameras)) cam.enabled = false; // off until a cut scene runs
+        cuts.MainCam = Add<Camera>("MainCam").gameObject;
         Fill(cuts);
         var front = Add<FrontCamera>("FrontCamera");
         front.FrontCam = Add<Camera>("FrontCam", front.transform).gameObject;
         front.FrontCam.AddComponent<TweenPosition>().enabled = false;
+        front.FrontCam.SetActive(false);
+        front.MainCam = cuts.MainCam;
         // In front of each of the four trains standing side by side in the hall.
         front.frontCamPos = Enumerable.Range(0, 4).Select(i => Go("FrontCamPos" + i, front.transform, 6 * i, 2, 9).transform).ToArray();
         Fill(front);

@@ -72,7 +72,6 @@ public class MenuTests
         Assert.Equal("115км/ч", World.Text("MaxPutUI"));
         Assert.Equal(new[] { 0.3, 0.45, 0.8, 0.4 }, bars.Select(b => Math.Round(b.fillAmount, 2)));
 
-        front.FrontCam.SetActive(false);
         World.Do("call FrontCamera.SetFrontCam", "wait 1.5", "call MenuController.NextTrain", "wait 1.5");
         Assert.Equal("81-717.1", World.Text("NameUI"));
         Assert.Equal(new[] { 0.4, 0.55, 0.75, 0.5 }, bars.Select(b => Math.Round(b.fillAmount, 2)));
