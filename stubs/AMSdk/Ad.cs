@@ -1,5 +1,5 @@
 // Stand-in for the maker's ad SDK (not available here): no ad content; it keeps whether ads were
-// bought off (in PlayerPrefs), whether the ad cross is shown, and raises the SDK's events.
+// bought off (in PlayerPrefs), whether the ad cross is shown, and raises the SDK's events, logging each interstitial shown or skipped.
 using System;
 using UnityEngine;
 
