@@ -245,7 +245,6 @@ public static class Scenes
         Fill(lights);
         var controls = g.AddComponent<TrainUserControls>();
         controls.camInside = Add<Camera>("CabCamera", g.transform, 0, 2.5f, 9);
-        controls.CamObjects = new GameObject[7];
         if (route)
         {
             var engine = g.AddComponent<TrainEngineRelease>();
@@ -432,7 +431,8 @@ public static class Scenes
         On<CameraSwitch>(Add<UIButton>("ChangeCamButton", hud.transform));
         Fill(Add<Semaphore>("Semaphore", null, 2.5f, 0, 98));
         Fill(Add<Minimap>("Minimap"));
-        Fill(Add<TCamera>("OrbitCamera"));
+        var orbit = Fill(Add<TCamera>("OrbitCamera"));
+        orbit.mRect = new Rect(0, 0, 1, 1); orbit.sense = 180;
         Fill(Add<LookAtEr>("LookAt", null, -4, 2.5f, 60)).target = nose;
         Scenery(root, depot.transform, spawns.spawners);
         EventRoute(route, spawns.spawners[1], hud);

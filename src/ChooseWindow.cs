@@ -127,15 +127,15 @@ public class ChooseWindow : MonoBehaviour
 		{
 			i = 3;
 		}
-		if (lvlPlayer >= 40)
+		else if (lvlPlayer >= 40)
 		{
 			i = 2;
 		}
-		if (lvlPlayer >= 15)
+		else if (lvlPlayer >= 15)
 		{
 			i = 1;
 		}
-		if (lvlPlayer < 15)
+		else if (lvlPlayer < 15)
 		{
 			i = 0;
 		}

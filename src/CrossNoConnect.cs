@@ -6,11 +6,11 @@ public class CrossNoConnect : MonoBehaviour
 {
   public TweenTransform  logoInternet;
   public static CrossNoConnect Instance;
-    void Awake()
+    void OnEnable()
     {
         Instance = this;
-        // Subscribed in Awake but unsubscribed in OnDisable, so re-enabling the object does not
-        // subscribe again.
+        // Subscribed on enable and unsubscribed in OnDisable, so re-enabling the object subscribes
+        // again.
         AMEvents.Ad.CrossClicked += ShowAttention;
         CDebug.Log("Подписались");
     }

@@ -72,11 +72,11 @@ public class DoorsController : MonoBehaviour {
 
     public void SwtichAllDoors(bool left)
     {
-        // Toggles one side, but the open test looks at both sides.
+        // Toggles one side by that side's own open test.
         if (left)
-            SwitchDoors(leftDoors.ToArray(), !isOpenDoors());
+            SwitchDoors(leftDoors.ToArray(), !isOpenDoors(leftDoors.ToArray()));
         else
-            SwitchDoors(rightDoors.ToArray(), !isOpenDoors());
+            SwitchDoors(rightDoors.ToArray(), !isOpenDoors(rightDoors.ToArray()));
     }
 
     public void SwtichAllDoors()

@@ -39,7 +39,9 @@ public class Informator : MonoBehaviour {
 	public void StationExit()
 	{
 		ItemAudio.clip = StationEnd;
-		ItemAudio.Play();
+		ItemAudio.volume = UserSettings.SoundVolume;
+		if (UserSettings.SoundEnabled)
+			ItemAudio.Play();
 	}
 	
 	

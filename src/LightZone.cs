@@ -41,7 +41,7 @@ public class LightZone : MonoBehaviour
             }
             tl.tunnelIntensity = sti;
 
-            tl.onStation = true;
+            tl.onStation = false;
 
             // The zone removes itself after one pass.
             Destroy(gameObject);

@@ -441,6 +441,7 @@ public class MenuController : MonoBehaviour
 		this.StatusMenu = MenuController.statusMenu.selectMap;
 		this.scoresController.checkMap(0);
 		this.MapSelect = 0;
+		this.currentMap = 0;
 		this.NextBtnMap.SetActive(true);
 		this.ClickMap(0);
 	}

@@ -78,9 +78,9 @@ public class StartCutScene : MonoBehaviour {
 	}
 
 	void Update () {
-		// Operation reaches 3 after the third switch. From then on, throttle above 0.1 ends the
-		// cutscene at once instead of waiting for the scheduled End.
-		if( operation >= 3 && TrainUserControls.Instance.vertical > 0.1f) {
+		// Operation reaches 4 a second after the fourth switch. From then on, throttle above 0.1
+		// ends the cutscene at once instead of waiting for the scheduled End.
+		if( operation > 3 && TrainUserControls.Instance.vertical > 0.1f) {
 			CancelInvoke("End");
 			End();
 		}

@@ -17,8 +17,8 @@ public class StationStopPointVizualizer : MonoBehaviour
 	// Update is called once per frame
 	void Update () 
     {
-        // The curve time wraps, so the alpha pulse repeats.
-        val = curve.Evaluate(Time.timeSinceLevelLoad % curve.length);
+        // The curve time wraps at its last key, so the alpha pulse repeats.
+        val = curve.Evaluate(Time.timeSinceLevelLoad % curve.keys[curve.length - 1].time);
 
         col.a = val;
         // This changes the shared material, so every user of it pulses together.

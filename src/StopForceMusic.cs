@@ -11,6 +11,8 @@ public class StopForceMusic : MonoBehaviour
 
     void Awake()  { AMEvents.Ad.Interstitial.Impression += OnBannerSounds; }
 
+    void OnDestroy()  { AMEvents.Ad.Interstitial.Impression -= OnBannerSounds; }
+
     void Start ()
     {
         cacheMusicPlayer = MusicPlayer.Instance.gameObject;

@@ -14,6 +14,11 @@ public class StopForceMusicGame : MonoBehaviour
 
     }
 
+    void OnDestroy()
+    {
+        AMEvents.Ad.Interstitial.Impression -= OnBannerSoundsGame;
+    }
+
     void Update()
     {
         // Both players come back only when both are off and play has resumed.

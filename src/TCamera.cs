@@ -21,12 +21,8 @@ public class TCamera : MonoBehaviour
 	}
 
 	void Update () {
-        if (Application.isEditor)
-        {
-            // The input rectangle is rebuilt only in the editor; elsewhere it stays at its
-            // default.
-            inputRect = new Rect(mRect.x, mRect.y, Screen.width * mRect.width - mRect.x * 2, Screen.height * mRect.height - mRect.y * 2);
-        }
+        // The input rectangle is rebuilt every frame from mRect, so it follows the screen size.
+        inputRect = new Rect(mRect.x, mRect.y, Screen.width * mRect.width - mRect.x * 2, Screen.height * mRect.height - mRect.y * 2);
 
         if (Input.GetMouseButtonDown(0) && RectContainsFixed(inputRect, Input.mousePosition))
 		    lastMousePosition = Input.mousePosition;

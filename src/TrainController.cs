@@ -50,6 +50,11 @@ public class TrainController : MonoBehaviour
         GameController.damageEvent += SetWear;
     }
 
+    private void OnDestroy()
+    {
+        GameController.damageEvent -= SetWear;
+    }
+
     private void Start()
     {
 
@@ -111,7 +116,7 @@ public class TrainController : MonoBehaviour
 
         Vector3 t = target.position - transform.position;
         if (fixY)
-            t.y = fixedY;
+            t.y = 0;
 
         Quaternion toRot = Quaternion.LookRotation(t);
         Quaternion rot = Quaternion.Lerp(transform.rotation, toRot, Time.deltaTime * angularSpeed);

@@ -57,6 +57,11 @@ public class TrainEngine : MonoBehaviour
         GameController.damageEvent += SetWear;
     }
 
+    void OnDestroy()
+    {
+        GameController.damageEvent -= SetWear;
+    }
+
     void Start()
     {
     }
@@ -94,10 +99,9 @@ public class TrainEngine : MonoBehaviour
         }
 
         Vector3 t = target.position - transform.position;
-        // This replaces the y offset with the absolute height rather than zeroing it, then
-        // rotation is flattened to yaw only.
+        // The y offset is zeroed, then rotation is flattened to yaw only.
         if (fixY)
-            t.y = fixedY;
+            t.y = 0;
 
         Quaternion toRot = Quaternion.LookRotation(t);
         Quaternion rot = Quaternion.Lerp(transform.rotation, toRot, Time.deltaTime * angularSpeed);

@@ -58,6 +58,10 @@ public class TrainEngineRelease : MonoBehaviour {
         GameController.damageEvent += SetWear;
     }
 
+    void OnDestroy(){
+        GameController.damageEvent -= SetWear;
+    }
+
     void Start(){
     }
 
@@ -120,7 +124,7 @@ public class TrainEngineRelease : MonoBehaviour {
 
         if (fixY)
         {
-            t.y = fixedY;
+            t.y = 0;
         }
 
         toRot = Quaternion.LookRotation(t);

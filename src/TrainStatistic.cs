@@ -91,7 +91,7 @@ public class TrainStatistic : MonoBehaviour {
 
     IEnumerator LerpColor(bool block)
     {
-        float end = Time.time + duration;
+        float end = Time.time + durationColor;
         // Only bars 0 and 1 are recoloured.
         Color start = trainStat[0].color;
         Color endColor;
@@ -107,7 +107,7 @@ public class TrainStatistic : MonoBehaviour {
 
         while (Time.time < end)
         {
-            float t = (end - Time.time) / duration;
+            float t = (end - Time.time) / durationColor;
             t = 1.0f - t;
             trainStat[0].color = Color.Lerp(start, endColor, t);
             trainStat[1].color = Color.Lerp(start, endColor, t);

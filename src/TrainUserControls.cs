@@ -8,7 +8,7 @@ using UnityEngine;
 public class TrainUserControls : MonoBehaviour {
 
 	
-	const int camN = 6;
+	const int camN = 3;
 	public static TrainUserControls Instance;
 	Train train;
 
@@ -81,7 +81,7 @@ public class TrainUserControls : MonoBehaviour {
 			}
 			actionCamRot.enabled = true;
 
-			if (vertical > 50f)
+			if (vertical > 0.5f)
 			{
 				for (int i = 0; i < 5; i++)
 				{

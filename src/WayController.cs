@@ -63,9 +63,8 @@ public class WayController : MonoBehaviour
 
     private void StartLoad()
     {
-        // Uses index count while each call removes the block from frontTunnel, so the pool must
-        // stay larger than StartBlocks or indexing throws.
-        LoadLinear(count);
+        // Each call removes the block it lays from frontTunnel, so the next one is always first.
+        LoadLinear(0);
         count++;
 
         if (count > StartBlocks - 1)
@@ -111,9 +110,8 @@ public class WayController : MonoBehaviour
         {
             countLinear = 0;
 
-            // A list field from the inspector is never null, so an empty turnTunnel still goes to
-            // LoadTurn, where Random.Range(0, 0) gives 0 and indexing throws.
-            if (turnTunnel != null)
+            // With every turn block placed, or none configured, a linear block is laid instead.
+            if (turnTunnel.Count > 0)
             {
                 LoadTurn(Random.Range(0, turnTunnel.Count));
             }

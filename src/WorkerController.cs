@@ -9,20 +9,20 @@ public class WorkerController : MonoBehaviour
 	
 	void Start () 
     {
-        // A float range cast to int gives an index from 0 to Length−1.
-        num = (int)UnityEngine.Random.Range(0f, points.Length);
+        // The int range excludes its maximum, so the index runs from 0 to Length−1.
+        num = UnityEngine.Random.Range(0, points.Length);
         worker.SetDestination(points[num].position);
     }
     
     void Update()
     {
-        animControl.SetFloat("Forward", worker.speed);
+        animControl.SetFloat("Forward", worker.velocity.magnitude);
 
         // A new random point is picked whenever the current one is within 1 unit, and that may be
         // the same point again.
         if (worker.remainingDistance < 1)
         {
-            num = (int)UnityEngine.Random.Range(0f, points.Length);
+            num = UnityEngine.Random.Range(0, points.Length);
             worker.SetDestination(points[num].position);
         }
 

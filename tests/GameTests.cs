@@ -67,6 +67,11 @@ public class GameTests
             World.Do("call Tumbler.Click");
             Assert.True(cut.tP[i].enabled);
             Assert.Equal(Math.Min(i + 1, 3), cut.operation);
+            if (i != 2) continue;
+            // The lever before the fourth switch leaves the start sequence running.
+            World.Do("slide Handle 0.5", "wait 0.1");
+            Assert.True(cut != null && cut.StartCamera.activeSelf);
+            World.Do("slide Handle 0");
         }
         World.Do("wait 1");
         Assert.True(cut.CamsCut[0].activeSelf && !cut.StartCamera.activeSelf && !cut.MainCam.activeSelf && !cut.Lenses.activeSelf);
@@ -88,7 +93,7 @@ public class GameTests
         Begin();
         var route = RouteController.Instance; var way = WayController.Instance;
         var first = way.CurrentBlock[0];
-        TrainController other = null; TrainEngine lever = null;
+        TrainController other = null; TrainEngine lever = null; TrainEngineRelease level = null;
         EngineLoop.Build(() =>
         {
             var g = new GameObject("OtherTrain");
@@ -100,6 +105,12 @@ public class GameTests
             lever.gameObject.AddComponent<Rigidbody>().isKinematic = true;
             lever.follower = route; lever.acceleration = 1;
             lever.speedUI = Gc.Handle.GetComponent<UnityEngine.UI.Slider>();
+            var high = new GameObject("HighTrain");
+            high.transform.position = new Vector3(0, 10, 0);
+            high.AddComponent<Rigidbody>().isKinematic = true;
+            high.AddComponent<Train>().canMove = true;
+            level = high.AddComponent<TrainEngineRelease>();
+            level.follower = route; level.target = route.target; level.fixY = true;
         });
         float z = P.transform.position.z;
         World.Do("slide Handle 0.8", "wait 3");
@@ -114,6 +125,10 @@ public class GameTests
         Assert.Equal(speed, lever.speed, 0.1);
         Assert.Equal(P.transform.position.z - z, other.transform.position.z, 0.5);
         Assert.Equal(P.transform.position.z - z, lever.transform.position.z, 0.5);
+        // A train held at its height drives level; past half lever the action cameras ride higher.
+        Assert.Equal(10, level.transform.position.y, 3);
+        Assert.Equal(0, level.transform.forward.y, 3);
+        Assert.All(P.trainUserController.actionCamPos, tw => Assert.Equal(0.07f, tw.to.y, 3));
         World.Do("wait 4");
         Assert.Contains(way.StationBlock[0], way.CurrentBlock);
         Assert.Equal(1, way.StationsCount);
@@ -327,10 +342,11 @@ public class GameTests
         TrainUserControls.enableOtherCams = true;
         World.Do("wait 0.1");
         Assert.Same(GameObject.Find("ChangeCamButton"), c.guiCam);
-        for (int i = 1; i <= 7; i++)
+        // 0 is the main camera, 1 to 3 the extra ones, then round again.
+        for (int i = 1; i <= 5; i++)
         {
             World.Do("click ChangeCamButton");
-            Assert.Equal(Enumerable.Range(0, 7).Select(k => k == i), c.CamObjects.Select(o => o.activeSelf));
+            Assert.Equal(Enumerable.Range(0, 4).Select(k => k != 0 && k == i % 4), c.CamObjects.Select(o => o.activeSelf));
         }
         Assert.True(c.MainCam.activeSelf);
         TrainUserControls.enableOtherCams = false;
@@ -353,6 +369,15 @@ public class GameTests
         EngineLoop.Build(() => { rainy = Scenes.Fill(Trigger<CameraSwitcher>("CamsOn", P.transform.position.z, 30)); rainy.setState = true; rainy.rain.SetActive(false); });
         World.Do("wait 0.1");
         Assert.True(c.canSwitchCamera && rainy.rain.activeSelf);
+        // A drag across the screen orbits the camera: 100 px right turns it 25 degrees.
+        var orbit = World.Get<TCamera>();
+        Input.SetMousePosition(new Vector3(100, 100, 0)); Input.SetMouseButton(0, true);
+        World.Do("wait 0.1");
+        Input.SetMousePosition(new Vector3(200, 150, 0));
+        World.Do("wait 0.1");
+        Input.SetMouseButton(0, false);
+        Assert.Equal(25, orbit.tBase.eulerAngles.y, 1);
+        Assert.Equal(5, orbit.pivot.localRotation.eulerAngles.x, 1);
         var look = World.Get<LookAtEr>(); var map = World.Get<Minimap>();
         Assert.Same(P.transform, look.target.parent);
         look.transform.position = look.target.position + new Vector3(10, 0, 0);
@@ -441,7 +466,7 @@ public class GameTests
         World.Do("wait 0.4");
         Assert.InRange(rnd.Items.Count(l => l.activeSelf), 1, 29);
         Assert.Equal(0.7f, World.Get<BlackScreenController>().texture.alpha);
-        Assert.Equal(worker.worker.speed, worker.animControl.GetFloat("Forward"));
+        Assert.Equal(worker.worker.speed, worker.animControl.GetFloat("Forward"), 3);
         Assert.Equal(1.4f, Vector3.Distance(from, worker.worker.transform.position), 0.1);
         for (int i = 0; i <= 4; i++)
         {
@@ -550,6 +575,34 @@ public class GameTests
         World.Do("wait 0.3");
         Assert.True(DoorsController.Instance.isRightDoorsOpen() && DoorsController.Instance.isClosedDoors(DoorsController.Instance.leftDoors.ToArray()));
         Assert.All(riders, r => Assert.True(r.transform.position.x > 0));
+    }
+
+    [Fact]
+    public void Station_announcements_stay_silent_with_the_sound_off()
+    {
+        PlayerPrefs.SetInt("soundEnabled", 0);
+        Begin();
+        ToStation(); Board();
+        var info = Informator.Instance;
+        Assert.Same(info.StationEnd, info.ItemAudio.clip);
+        Assert.False(info.ItemAudio.isPlaying);
+    }
+
+    // The start lays every start block from a pool of four; a turn due with no turn blocks is laid straight.
+    [Fact]
+    public void Tunnel_is_laid_from_a_small_pool_and_without_turn_blocks()
+    {
+        World.Load("game0");
+        var way = WayController.Instance;
+        way.frontTunnel.RemoveRange(4, 2);
+        World.Do("wait 1.5");
+        Assert.Equal(3, way.CurrentBlock.Count);
+        Assert.Single(way.frontTunnel);
+        way.turnTunnel.Clear(); way.LenghtLinear = 0;
+        way.RespawnTunnel();
+        Assert.Equal(4, way.CurrentBlock.Count);
+        Assert.Empty(way.frontTunnel);
+        Assert.Null(EngineLoop.LastError);
     }
 
     [Theory]

@@ -105,6 +105,10 @@ public class MenuTests
         Assert.False(MenuScores.Instance.PlayMapButton.activeSelf);
         Assert.Equal("Reach level 15 to unlock", World.Text("BlockText"));
         Assert.Equal(0, menu.MapSelect);
+        // Back to the main menu from a later line: the lines start again from the ring line.
+        string second = World.Text("NameLine");
+        World.Do("call MenuController.NextMap", "call MenuController.BackBtn", "wait 3", "key Return", "wait 3", "call MenuController.GoToMapSelect", "wait 2.5", "call MenuController.NextMap");
+        Assert.Equal(second, World.Text("NameLine"));
         World.Do("call MenuController.GoToLevel");
         Assert.Equal("loading", Scene);
         World.Do("wait 16");

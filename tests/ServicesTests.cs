@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -92,6 +93,13 @@ public class ServicesTests
         World.Do("cross");
         Assert.True(World.Get<HelperAlarm>().ts.enabled);
         Assert.Equal(!Online, World.Get<CrossNoConnect>().logoInternet.enabled);
+        // Switched off and on again, the no-internet warning still answers the cross, once.
+        var noConnect = World.Get<CrossNoConnect>().gameObject;
+        noConnect.SetActive(false); World.Do("wait 0.1"); noConnect.SetActive(true); World.Do("wait 0.1");
+        var log = new StringWriter(); var console = Console.Out;
+        Console.SetOut(log);
+        try { World.Do("cross"); } finally { Console.SetOut(console); }
+        Assert.Single(log.ToString().Split('\n'), l => l.Contains("NO INTERNET CHECK"));
 
         World.Load("game0");
         World.Do("call Tumbler.Click", "call Tumbler.Click", "call Tumbler.Click", "call Tumbler.Click", "wait 8");

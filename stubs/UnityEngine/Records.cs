@@ -97,6 +97,7 @@ namespace UnityEngine
     {
         public float speed = 3.5f;
         public bool isStopped;
+        public Vector3 velocity { get; private set; }
         Vector3 target;
         bool hasPath;
         public Vector3 destination { get { return hasPath ? target : transform.position; } set { SetDestination(value); } }
@@ -104,10 +105,13 @@ namespace UnityEngine
         public float remainingDistance { get { return hasPath ? Vector3.Distance(transform.position, target) : 0; } }
         void Update()
         {
-            if (!hasPath || isStopped) return;
+            velocity = Vector3.zero;
+            if (!hasPath || isStopped || Time.deltaTime == 0) return;
             var d = target - transform.position; d.y = 0;
             if (d != Vector3.zero) transform.rotation = Quaternion.LookRotation(d);
-            transform.position = Vector3.MoveTowards(transform.position, target, speed * Time.deltaTime);
+            var from = transform.position;
+            transform.position = Vector3.MoveTowards(from, target, speed * Time.deltaTime);
+            velocity = (transform.position - from) / Time.deltaTime;
         }
     }
 
