@@ -42,7 +42,7 @@ public class CabineInteractive : MonoBehaviour
 		if (Route != null)
 		{
 			// n must not be zero; 3 of 12 fills a quarter.
-			Route.fillAmount = (float)i / (float)n;
+			Route.fillAmount = (float)i / n;
 		}
 	}
 }

@@ -106,7 +106,7 @@ public class DepoController : MonoBehaviour
 
 
             // Lifted 0.38 units above the stand so the wheels sit on the preview rails.
-            currentTrain = (Train)Instantiate(trainPrefabs[i], new Vector3(transform.position.x, transform.position.y + 0.38f, transform.position.z), transform.rotation);
+            currentTrain = Instantiate(trainPrefabs[i], new Vector3(transform.position.x, transform.position.y + 0.38f, transform.position.z), transform.rotation);
             // Driving, passenger, input, camera and light components are switched off so the
             // preview stays static.
             currentTrain.enabled = false;

@@ -45,7 +45,7 @@ public class EventTrain : MonoBehaviour
         SetStopLights(false);
 
         // The prefab must contain a Train component.
-        var trainObj = (GameObject)Instantiate(prefab, trainSpawner.position, trainSpawner.rotation);
+        var trainObj = Instantiate(prefab, trainSpawner.position, trainSpawner.rotation);
         train = trainObj.GetComponent<Train>();
         train.trainController.speed = speed;
 

@@ -183,9 +183,9 @@ public class RepairManager : MonoBehaviour
             t = 1f - t;
 
 			// Elapsed share, e.g. 300 of 1200 seconds fills a quarter.
-			float temp = (float)secondsLeft - (float)totalLeftSeconds;
+			float elapsed = secondsLeft - totalLeftSeconds;
 
-			progress.fillAmount = Mathf.Lerp(progress.fillAmount, temp / secondsLeft, t);
+			progress.fillAmount = Mathf.Lerp(progress.fillAmount, elapsed / secondsLeft, t);
 
             yield return null;
         }

@@ -91,8 +91,8 @@ public class StatisticPlayer : MonoBehaviour
 		{
 			// Each fixed step adds 2. Trips and passengers are cut to whole numbers, tickets are
 			// not.
-			this.Trips.text = string.Empty + (this.tripsCur = (float)((int)this.CountNum(this.tripsCur, this.tripsN)));
-			this.Passengers.text = string.Empty + (this.passCur = (float)((int)this.CountNum(this.passCur, this.passN)));
+			this.Trips.text = string.Empty + (this.tripsCur = (int)this.CountNum(this.tripsCur, this.tripsN));
+			this.Passengers.text = string.Empty + (this.passCur = (int)this.CountNum(this.passCur, this.passN));
 			this.Tickets.text = string.Empty + (this.ticketsCur = this.CountNum(this.ticketsCur, this.ticketsN));
 		}
 	}
@@ -138,7 +138,7 @@ public class StatisticPlayer : MonoBehaviour
 		{
 			this.curLevel = 59;
 			Stats.Exp = 19601;
-			this.currentMoney = (float)Stats.Exp;
+			this.currentMoney = Stats.Exp;
 			PlayerPrefs.SetInt("lvlP", this.curLevel);
 			PlayerPrefs.Save();
 			PlayerPrefs.SetInt("persImage", 3);
@@ -153,16 +153,16 @@ public class StatisticPlayer : MonoBehaviour
 		else
 		{
 			this.curLevel = PlayerPrefs.GetInt("lvlP", 0);
-			this.currentMoney = (float)Stats.Exp;
+			this.currentMoney = Stats.Exp;
 		}
 		// The stored level is zero-based. For example, 59 is shown as 60.
 		this.MainLevel.text = string.Empty + (this.curLevel + 1);
 		this.Trips.text = string.Empty + PlayerPrefs.GetInt("trips", 0);
 		this.Passengers.text = string.Empty + PlayerPrefs.GetInt("passengers", 0);
 		this.Tickets.text = string.Empty + PlayerPrefs.GetInt("tickets", 0);
-		this.ticketsN = (float)PlayerPrefs.GetInt("tickets", 0);
-		this.passN = (float)PlayerPrefs.GetInt("passengers", 0);
-		this.tripsN = (float)PlayerPrefs.GetInt("trips", 0);
+		this.ticketsN = PlayerPrefs.GetInt("tickets", 0);
+		this.passN = PlayerPrefs.GetInt("passengers", 0);
+		this.tripsN = PlayerPrefs.GetInt("trips", 0);
 		// The counters restart from zero only here. Reopening the window without a refresh shows
 		// them already at their totals.
 		this.tripsCur = (this.passCur = (this.ticketsCur = 0f));
@@ -186,12 +186,12 @@ public class StatisticPlayer : MonoBehaviour
 		}
 		if (this.curLevel < 58)
 		{
-			this.targetMoney = (float)UtilSkill.Instance.lvlCur[this.curLevel];
+			this.targetMoney = UtilSkill.Instance.lvlCur[this.curLevel];
 		}
 		else
 		{
 			// Levels 58 and up use the entry at index 59, so lvlCur needs at least 60 entries.
-			this.targetMoney = (float)UtilSkill.Instance.lvlCur[59];
+			this.targetMoney = UtilSkill.Instance.lvlCur[59];
 		}
 		this.FillMainScreen.fillAmount = this.currentMoney / this.targetMoney;
 		this.FillLevel.fillAmount = this.currentMoney / this.targetMoney;

@@ -47,7 +47,7 @@ public class TrainSpawner : MonoBehaviour {
     {
 		// Order matters: the train is registered and the scene objects toggled before holders are
 		// refreshed and first settings applied, so those steps see the new train.
-		newTrain = (Train)Instantiate(trainPrefab, spawnPoint.position, spawnPoint.rotation);
+		newTrain = Instantiate(trainPrefab, spawnPoint.position, spawnPoint.rotation);
         RespawnController.Instance.Train = newTrain.transform;
         GameController.Instance.AddTrains(newTrain);
 		// The player point is moved to the new train before that train is placed under the game

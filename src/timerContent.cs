@@ -33,9 +33,9 @@ public class timerContent : MonoBehaviour {
 			dt = new DateTime(PlayerPrefs.GetInt("yr"), PlayerPrefs.GetInt("mh"), PlayerPrefs.GetInt("dy"), PlayerPrefs.GetInt("hr"), PlayerPrefs.GetInt("me"), PlayerPrefs.GetInt("sd"));
 			dt2 = DateTime.Now;
 			
-			hour = (int)(((TimeSpan)(dt2 - dt)).TotalHours);
-			minutes = (int)(((TimeSpan) (dt2 - dt)).TotalMinutes - 60 * hour);
-			seconds = (int)(((TimeSpan) (dt2 - dt)).TotalSeconds - 60 * minutes);
+			hour = (int)(dt2 - dt).TotalHours;
+			minutes = (int)((dt2 - dt).TotalMinutes - 60 * hour);
+			seconds = (int)((dt2 - dt).TotalSeconds - 60 * minutes);
 
 			InvokeRepeating("checkTime", 0, 1.0f);
 		}
@@ -45,13 +45,13 @@ public class timerContent : MonoBehaviour {
 		
 		dt2 = DateTime.Now;
 		
-		hour = (int)(((TimeSpan)(dt2 - dt)).TotalHours);
-		minutes = (int)(((TimeSpan) (dt2 - dt)).TotalMinutes - 60 * hour);
-		seconds = (int)(((TimeSpan) (dt2 - dt)).TotalSeconds - 60 * hour * 60 - minutes * 60);
+		hour = (int)(dt2 - dt).TotalHours;
+		minutes = (int)((dt2 - dt).TotalMinutes - 60 * hour);
+		seconds = (int)((dt2 - dt).TotalSeconds - 60 * hour * 60 - minutes * 60);
 
 		// Remaining seconds are secondsLeft minus elapsed. Started 10 min 5 s ago: 3600 - 605 =
 		// 2995, shown as 0:49:55.
-		int a = secondsLeft - (int)(((TimeSpan) (dt2 - dt)).TotalSeconds);
+		int a = secondsLeft - (int)((dt2 - dt).TotalSeconds);
 		if(a > 0){
 			int aHour = a / 3600;
 			int aMins = (a % 3600) / 60;
@@ -100,9 +100,9 @@ public class timerContent : MonoBehaviour {
 		dt = new DateTime(PlayerPrefs.GetInt("yr"), PlayerPrefs.GetInt("mh"), PlayerPrefs.GetInt("dy"), PlayerPrefs.GetInt("hr"), PlayerPrefs.GetInt("me"), PlayerPrefs.GetInt("sd"));
 		
 		dt2 = DateTime.Now;
-		hour = (int)(((TimeSpan)(dt2 - dt)).TotalHours);
-		minutes = (int)(((TimeSpan) (dt2 - dt)).TotalMinutes - 60 * hour);
-		seconds = (int)(((TimeSpan) (dt2 - dt)).TotalSeconds - 60 * minutes);
+		hour = (int)(dt2 - dt).TotalHours;
+		minutes = (int)((dt2 - dt).TotalMinutes - 60 * hour);
+		seconds = (int)((dt2 - dt).TotalSeconds - 60 * minutes);
 		
 		
 		InvokeRepeating("checkTime", 0, 1.0f);
