@@ -29,7 +29,7 @@ public class FrontCamera : MonoBehaviour
 
         // The tween starts from the current position, so changing trains mid-move continues
         // smoothly.
-        FrontCamT.@from = new Vector3(FrontCam.transform.localPosition.x, FrontCam.transform.localPosition.y, FrontCam.transform.localPosition.z);
+        FrontCamT.from = new Vector3(FrontCam.transform.localPosition.x, FrontCam.transform.localPosition.y, FrontCam.transform.localPosition.z);
         FrontCamT.to = new Vector3(frontCamPos[currentTrain].localPosition.x, frontCamPos[currentTrain].localPosition.y, frontCamPos[currentTrain].localPosition.z);
         FrontCamT.ResetToBeginning();
         FrontCamT.PlayForward();
@@ -43,7 +43,7 @@ public class FrontCamera : MonoBehaviour
 
         var currentTrain = MenuController.Instance.currentTrain;
 
-        FrontCamT.@from = new Vector3(FrontCam.transform.localPosition.x, FrontCam.transform.localPosition.y, FrontCam.transform.localPosition.z);
+        FrontCamT.from = new Vector3(FrontCam.transform.localPosition.x, FrontCam.transform.localPosition.y, FrontCam.transform.localPosition.z);
         FrontCamT.to = new Vector3(frontCamPos[currentTrain].localPosition.x, frontCamPos[currentTrain].localPosition.y, frontCamPos[currentTrain].localPosition.z);
         FrontCamT.ResetToBeginning();
         FrontCamT.PlayForward();

@@ -135,7 +135,7 @@ public class GameController : MonoBehaviour
             }
             else
             {
-                _instance = Utils.CreateEmpty(null).gameObject.AddComponent<GameController>();
+                _instance = Utils.CreateEmpty().gameObject.AddComponent<GameController>();
                 _instance.name = "_GameController";
             }
             return _instance;
@@ -181,7 +181,7 @@ public class GameController : MonoBehaviour
         // platform.
         if (Input.GetKeyDown(KeyCode.J))
         {
-            CDebug.Log("Тестовый износ.", null);
+            CDebug.Log("Тестовый износ.");
             Stats.SetSpeedTrain(TrainSpawnManager.currentPrefab);
             Stats.SetSpeedTrainFill(TrainSpawnManager.currentPrefab);
             damageEvent.Invoke();
@@ -227,7 +227,7 @@ public class GameController : MonoBehaviour
     {
         // Each choice stop counts as one trip and applies one step of wear to the current train.
         tripsNow++;
-        CDebug.Log("Износ", null);
+        CDebug.Log("Износ");
         Stats.SetSpeedTrain(TrainSpawnManager.currentPrefab);
         Stats.SetSpeedTrainFill(TrainSpawnManager.currentPrefab);
         damageEvent.Invoke();
@@ -235,7 +235,7 @@ public class GameController : MonoBehaviour
 
     public void StopTrain2()
     {
-        CDebug.Log("StopTrain2", null);
+        CDebug.Log("StopTrain2");
 
         Handle.SetActive(true);
         foreach (var train in trains)
@@ -409,7 +409,7 @@ public class GameController : MonoBehaviour
     {
         FinishStatus = true;
         ControlsWidget.alpha = 0;
-        CDebug.Log("отключили альфу", null);
+        CDebug.Log("отключили альфу");
     }
 
     public void ResumeGame()

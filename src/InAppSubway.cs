@@ -40,7 +40,7 @@ public class InAppSubway : MonoBehaviour {
 		if(!subscribe) {
 			AMEvents.Ad.CrossClicked += BuyNoADS;
 			subscribe = true;
-			CDebug.Log("Подписались InAppSub", null);
+			CDebug.Log("Подписались InAppSub");
 		}
 	}
 
@@ -72,7 +72,7 @@ public class InAppSubway : MonoBehaviour {
 	void OnDisable () {
 		AMEvents.Ad.CrossClicked -= BuyNoADS;
 		subscribe = false;
-		CDebug.Log("Отписались InAppSub", null);
+		CDebug.Log("Отписались InAppSub");
 	}
 
 	/// <summary>
@@ -110,7 +110,7 @@ public class InAppSubway : MonoBehaviour {
 		LoadProgressBar.startWindow = false;
 		canShow = false;
 		AMEvents.Ad.Banner.DisableAd();
-		CDebug.Log("Реклама отключена!", null);
+		CDebug.Log("Реклама отключена!");
     }
 
     /// <summary>

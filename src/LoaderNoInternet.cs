@@ -19,7 +19,7 @@ public class LoaderNoInternet : MonoBehaviour {
 	/// </summary>
 	void OnEnable () {
         AMEvents.Ad.CrossClicked += ShowAttention;
-		CDebug.Log("Подписались в загрузке", null);
+		CDebug.Log("Подписались в загрузке");
 	}
 
 	// Update is called once per frame
@@ -29,7 +29,7 @@ public class LoaderNoInternet : MonoBehaviour {
 
 	void OnDisable () {
 		AMEvents.Ad.CrossClicked -= ShowAttention;
-		CDebug.Log("Отписались в загрузке", null);
+		CDebug.Log("Отписались в загрузке");
 	}
 
 	public void ShowAttention()
@@ -39,7 +39,7 @@ public class LoaderNoInternet : MonoBehaviour {
             logoInternet.ResetToBeginning();
             logoInternet.PlayForward();
         }
-		CDebug.Log("NO INTERNET CHECK", null);
+		CDebug.Log("NO INTERNET CHECK");
     }
 
 	 void ShowInEditor () {

@@ -30,15 +30,15 @@ public class RespawnController : MonoBehaviour
         StationResp[0].transform.position = new Vector3(0, 0, 0);
         StationResp[0].transform.localPosition = new Vector3(0, 0, 0);
         StationResp[0].transform.localRotation = Quaternion.identity;
-        EndBuild.transform.position = new Vector3(StationResp[0].EndPos.position.x, StationResp[0].EndPos.position.y, StationResp[0].EndPos.position.z);
-        EndBuild.transform.rotation = Quaternion.Euler(StationResp[0].EndPos.eulerAngles.x, StationResp[0].EndPos.eulerAngles.y, StationResp[0].EndPos.eulerAngles.z);
+        EndBuild.position = new Vector3(StationResp[0].EndPos.position.x, StationResp[0].EndPos.position.y, StationResp[0].EndPos.position.z);
+        EndBuild.rotation = Quaternion.Euler(StationResp[0].EndPos.eulerAngles.x, StationResp[0].EndPos.eulerAngles.y, StationResp[0].EndPos.eulerAngles.z);
 
         // Local values are written into both world and local fields, so the result matches only
         // when RespPoint and Train share a parent frame.
-        Train.transform.position = new Vector3(RespPoint.localPosition.x, RespPoint.localPosition.y, RespPoint.localPosition.z);
-        Train.transform.localPosition = new Vector3(RespPoint.localPosition.x, RespPoint.localPosition.y, RespPoint.localPosition.z);
-        Train.transform.rotation = RespPoint.localRotation;
-        Train.transform.localRotation = RespPoint.localRotation;
+        Train.position = new Vector3(RespPoint.localPosition.x, RespPoint.localPosition.y, RespPoint.localPosition.z);
+        Train.localPosition = new Vector3(RespPoint.localPosition.x, RespPoint.localPosition.y, RespPoint.localPosition.z);
+        Train.rotation = RespPoint.localRotation;
+        Train.localRotation = RespPoint.localRotation;
         // Must run after EndBuild is set to the station's end, since RebuildBlocks lays blocks
         // from EndBuild onward.
         WayController.Instance.RebuildBlocks();

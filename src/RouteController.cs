@@ -32,7 +32,7 @@ public class RouteController : MonoBehaviour
     {
         if (!target)
         {
-            target = Utils.CreateEmpty(transform).transform;
+            target = Utils.CreateEmpty(transform);
             target.position = transform.position + transform.forward * 10f;
         }
 
@@ -70,7 +70,7 @@ public class RouteController : MonoBehaviour
         }
         else
         {
-            CDebug.LogError("В методе смены цели NextCall все пошло по пизде", null);
+            CDebug.LogError("В методе смены цели NextCall все пошло по пизде");
         }
     }
 

@@ -86,7 +86,7 @@ public class ShopBeijing : MonoBehaviour {
         else {
         	HelperAlarm.Instance.CrossAlarm();
         	SoundPlayer.Instance.PlayClick();
-        	CDebug.Log("Не получилось вызвать Restore.", null);
+        	CDebug.Log("Не получилось вызвать Restore.");
             return;
         }
     }

@@ -69,7 +69,7 @@ public class ShopSubway : MonoBehaviour {
 			ShopBtn.SetActive(false);
 			Stats.Silver = 500;
 			Stats.Gold = 5000;
-			CDebug.Log("Платная или скриншотная версия.", null);
+			CDebug.Log("Платная или скриншотная версия.");
 		}
 	
 		// Negative balances from saved data are clamped to zero before the first coin animation.
@@ -145,7 +145,7 @@ public class ShopSubway : MonoBehaviour {
 
     void OnSuccessPack(DDDItemBase item) {
         AccessPack(numPack);
-        CDebug.Log("Купили пак = " + numPack, null);
+        CDebug.Log("Купили пак = " + numPack);
     }
 
 	// Обновление цен и бонусов для покупки в игровом магазине.
@@ -209,7 +209,7 @@ public class ShopSubway : MonoBehaviour {
 			}
 
 			else {
-				CDebug.Log("В режиме покупки tryPaySilver что-то пошло не так.", null);
+				CDebug.Log("В режиме покупки tryPaySilver что-то пошло не так.");
 			}
 		}
 
@@ -233,7 +233,7 @@ public class ShopSubway : MonoBehaviour {
 			}
 
 			else {
-				CDebug.Log("В режиме покупки tryPayGold что-то пошло не так.", null);
+				CDebug.Log("В режиме покупки tryPayGold что-то пошло не так.");
 			}
 		}
 
@@ -332,7 +332,7 @@ public class ShopSubway : MonoBehaviour {
 
         else {
         	HelperAlarm.Instance.CrossAlarm();
-        	CDebug.Log("Не получилось вызвать Restore.", null);
+        	CDebug.Log("Не получилось вызвать Restore.");
             return;
         }
     }

@@ -49,11 +49,11 @@ public class StatMenuLoader : MonoBehaviour
 	/// </summary>
 	void OnEnable()
 	{
-		CDebug.Log("включили",null);
+		CDebug.Log("включили");
 	}
 
 	void OnDisable()
 	{
-		CDebug.Log("выключили",null);
+		CDebug.Log("выключили");
 	}
 }

@@ -230,7 +230,7 @@ public class StatisticPlayer : MonoBehaviour
 			break;
 		// Indices outside 0..3 log a message and return an empty string.
 		default:
-			CDebug.Log("С индексами для звания в GetNameRank что-то пошло не так.", null);
+			CDebug.Log("С индексами для звания в GetNameRank что-то пошло не так.");
 			break;
 		}
 		return result;

@@ -58,7 +58,7 @@ public class TileBlock : MonoBehaviour
     {
         // Past the block length behind the player, the block is hidden, pooled, and a new block is
         // generated ahead.
-        if (Vector3.Distance(transform.position, player.transform.position) > lenghtBegin)
+        if (Vector3.Distance(transform.position, player.position) > lenghtBegin)
         {
             ActiveBlock = false;
             Model.SetActive(false);
@@ -75,7 +75,7 @@ public class TileBlock : MonoBehaviour
     {
         Model.SetActive(true);
         transform.position = new Vector3(WayController.Instance.EndBuild.position.x, WayController.Instance.EndBuild.position.y, WayController.Instance.EndBuild.position.z);
-        transform.rotation = Quaternion.Euler(WayController.Instance.EndBuild.eulerAngles.x, WayController.Instance.EndBuild.eulerAngles.y, WayController.Instance.EndBuild.transform.eulerAngles.z);
+        transform.rotation = Quaternion.Euler(WayController.Instance.EndBuild.eulerAngles.x, WayController.Instance.EndBuild.eulerAngles.y, WayController.Instance.EndBuild.eulerAngles.z);
         rotationTile = EndPos.rotation.eulerAngles.y;
         WayController.Instance.BuildWay(EndPos.position, rotationTile);
 

@@ -140,7 +140,7 @@ public class TrainPassangersHolder : MonoBehaviour {
                 pc.state = PassangerController.PState.goindOutside;
                 pc.station = train.currentStation;
                 passFreed.Add(pc);
-                pc.transform.parent = train.currentStation.transform.transform;
+                pc.transform.parent = train.currentStation.transform;
                 if (t != null)
                 {
                     pc.StartCoroutine("GoAway", t);
@@ -182,7 +182,7 @@ public class TrainPassangersHolder : MonoBehaviour {
                 }
                 TransformDistanceCompararer tdc = new TransformDistanceCompararer(pos);
                 ts.Sort(tdc);
-                return ts[0].transform;
+                return ts[0];
             }
             else
             {
@@ -198,7 +198,7 @@ public class TrainPassangersHolder : MonoBehaviour {
                     }
                     TransformDistanceCompararer tdc = new TransformDistanceCompararer(pos);
                     ts.Sort(tdc);
-                    return ts[0].transform;
+                    return ts[0];
                 }
                 if (DoorsController.Instance.isRightDoorsOpen())
                 {
@@ -212,7 +212,7 @@ public class TrainPassangersHolder : MonoBehaviour {
                     }
                     TransformDistanceCompararer tdc = new TransformDistanceCompararer(pos);
                     ts.Sort(tdc);
-                    return ts[0].transform;
+                    return ts[0];
                 }
             }
         }

@@ -281,7 +281,7 @@ public class TrainUserControls : MonoBehaviour {
         // Without a station camera nothing changes, and the cab view stays active.
         if (train.currentStation != null && train.currentStation.stationCamera != null)
         {
-            CDebug.Log("Going outside to " + train.currentStation.name + " cam: " + train.currentStation.stationCamera.name, null);
+            CDebug.Log("Going outside to " + train.currentStation.name + " cam: " + train.currentStation.stationCamera.name);
             camInside.gameObject.SetActive(false);
             train.currentStation.stationCamera.gameObject.SetActive(true);
             if (train.currentStation.stationCamera.gameObject.GetComponent<TweenPosition>())

@@ -216,7 +216,7 @@ public class WayController : MonoBehaviour
                 CurrentBlock.Remove(CurrentBlock[0]);
                 break;
             default:
-                CDebug.LogError("В методе ReturnBlock все пошло по пизде.", null);
+                CDebug.LogError("В методе ReturnBlock все пошло по пизде.");
                 break;
         }
     }
@@ -230,8 +230,8 @@ public class WayController : MonoBehaviour
         {
             item.transform.position = new Vector3(EndBuild.position.x, EndBuild.position.y, EndBuild.position.z);
             item.transform.rotation = Quaternion.Euler(EndBuild.eulerAngles.x, EndBuild.eulerAngles.y, EndBuild.eulerAngles.z);
-            EndBuild.transform.position = new Vector3(item.EndPos.position.x, item.EndPos.position.y, item.EndPos.position.z);
-            EndBuild.transform.rotation = Quaternion.Euler(item.EndPos.eulerAngles.x, item.EndPos.eulerAngles.y, item.EndPos.eulerAngles.z);
+            EndBuild.position = new Vector3(item.EndPos.position.x, item.EndPos.position.y, item.EndPos.position.z);
+            EndBuild.rotation = Quaternion.Euler(item.EndPos.eulerAngles.x, item.EndPos.eulerAngles.y, item.EndPos.eulerAngles.z);
         }
     }
 }

@@ -24,7 +24,7 @@ public class itemWay : MonoBehaviour
                 UIDoorsButton.enableDoors = true;
             }
             GameController.Instance.StopTrain();
-            CDebug.Log("Автоостановка", null);
+            CDebug.Log("Автоостановка");
         }
     }
 }
