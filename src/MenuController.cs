@@ -116,7 +116,7 @@ public class MenuController : MonoBehaviour
 		MenuController.Instance = this;
 		this.StatusMenu = MenuController.statusMenu.main;
 		this.currentPosCam = this.CameraTransform.localPosition;
-		this.currentMap = (this.currentTrain = 0);
+		this.currentMap = this.currentTrain = 0;
 		UserSettings.SetMusicEnabled(false);
 		this.inactive.a = 0.5f;
 		this.active.a = 1f;
@@ -155,17 +155,13 @@ public class MenuController : MonoBehaviour
 	private void SelectTrain(int num)
 	{
 		this.ChangeCamPos(num);
-		TweenScale[] array = this.trainScale;
-		for (int i = 0; i < array.Length; i++)
+		foreach (TweenScale tweenScale in this.trainScale)
 		{
-			TweenScale tweenScale = array[i];
 			tweenScale.PlayReverse();
 		}
-		GameObject[] lensTrains = this.LensTrains;
-		for (int j = 0; j < lensTrains.Length; j++)
+		foreach (GameObject lens in this.LensTrains)
 		{
-			GameObject gameObject = lensTrains[j];
-			gameObject.SetActive(false);
+			lens.SetActive(false);
 		}
 		this.LensTrains[num].SetActive(true);
 		this.trainScale[num].ResetToBeginning();

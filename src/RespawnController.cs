@@ -27,8 +27,8 @@ public class RespawnController : MonoBehaviour
         // them, so the move does not fire station events.
         Train.GetComponent<TrainEngineRelease>().resp = true;
         StationResp[0].SetTriggers(false);
-        StationResp[0].transform.position = new Vector3(0, 0, 0);
-        StationResp[0].transform.localPosition = new Vector3(0, 0, 0);
+        StationResp[0].transform.position = Vector3.zero;
+        StationResp[0].transform.localPosition = Vector3.zero;
         StationResp[0].transform.localRotation = Quaternion.identity;
         EndBuild.position = new Vector3(StationResp[0].EndPos.position.x, StationResp[0].EndPos.position.y, StationResp[0].EndPos.position.z);
         EndBuild.rotation = Quaternion.Euler(StationResp[0].EndPos.eulerAngles.x, StationResp[0].EndPos.eulerAngles.y, StationResp[0].EndPos.eulerAngles.z);

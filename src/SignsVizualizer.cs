@@ -28,8 +28,8 @@ public class SignsVizualizer : MonoBehaviour
         {
             // During recommendation, stationP above 0.5 shows the prepare sign; otherwise the stop
             // sign is shown.
-            stationPrepare.SetActive    (TrainSpeedControlManager.Instance.stationP > 0.5f ? true : false);
-            stationStop.SetActive       (TrainSpeedControlManager.Instance.stationP > 0.5f ? false : true);
+            stationPrepare.SetActive    (TrainSpeedControlManager.Instance.stationP > 0.5f);
+            stationStop.SetActive       (!(TrainSpeedControlManager.Instance.stationP > 0.5f));
             fast.SetActive  (false);
             slow.SetActive  (false);
         }

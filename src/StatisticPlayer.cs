@@ -165,15 +165,13 @@ public class StatisticPlayer : MonoBehaviour
 		this.tripsN = PlayerPrefs.GetInt("trips", 0);
 		// The counters restart from zero only here. Reopening the window without a refresh shows
 		// them already at their totals.
-		this.tripsCur = (this.passCur = (this.ticketsCur = 0f));
+		this.tripsCur = this.passCur = this.ticketsCur = 0f;
 		// persImage must be a valid index in all four image arrays.
 		this.zvanie = PlayerPrefs.GetInt("persImage", 0);
 		this.ZvanieStatisticWindow[this.zvanie].enabled = true;
 		this.ZvanieMain[this.zvanie].enabled = true;
-		Image[] pers = this.Pers;
-		for (int i = 0; i < pers.Length; i++)
+		foreach (Image image in this.Pers)
 		{
-			Image image = pers[i];
 			image.enabled = false;
 		}
 		this.Pers[this.zvanie].enabled = true;

@@ -45,9 +45,7 @@ public static class Stats
 
 	public static int GetBalanceExp()
 	{
-		int GG;
-		GG = 8;
-		return GG;
+		return 8;
 	}
 
 	public static int Silver
@@ -74,7 +72,7 @@ public static class Stats
 		// Train 0 is always available and never read from prefs.
 		if(i == 0) return true;
 		
-		return PlayerPrefs.GetInt("TrainAvailable_" + i, 0) == 0 ? false : true;
+		return PlayerPrefs.GetInt("TrainAvailable_" + i, 0) != 0;
 	}
 
 
@@ -88,7 +86,7 @@ public static class Stats
 	public static bool IsTrainBuyed(int i){
 		if(i == 0) return true;
 
-		return PlayerPrefs.GetInt("TrainBuyed_" + i, 0) == 0 ? false : true;
+		return PlayerPrefs.GetInt("TrainBuyed_" + i, 0) != 0;
 	}
 	
 	public static void MakeTrainAvailable(int i){
@@ -99,7 +97,7 @@ public static class Stats
 	public static bool IsLevelAvailable(int i){
 		if(i == 0) return true;
 
-		return PlayerPrefs.GetInt("LevelAvailable_" + i, 0) == 0 ? false : true;
+		return PlayerPrefs.GetInt("LevelAvailable_" + i, 0) != 0;
 	}
 
 	public static void MakeLevelAvailable(int i){

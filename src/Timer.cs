@@ -36,7 +36,7 @@ public class Timer : MonoBehaviour
         {
             text.enabled = true;
             // Elapsed time is accumulated only while playing.
-            finalSec = finalSec +1* Time.deltaTime;
+            finalSec += Time.deltaTime;
             timer = timer.AddSeconds(Time.deltaTime);
             
             millisecondLeft = millisecond + timer.Millisecond;

@@ -104,7 +104,7 @@ public class TrainSpeedControlManager : MonoBehaviour
                 speedRecomendationTarget = 0;
                 currentRecomendationSpeed = 30;
             }
-            else if (isRecomendating && recomendationPos != new Vector3(0, 0, 0))
+            else if (isRecomendating && recomendationPos != Vector3.zero)
             {
                 float metresToReach = Vector3.Distance(Train.player.transform.position, recomendationPos);
                 // stationP is remaining distance over starting distance: 1 at the start, 0 at the

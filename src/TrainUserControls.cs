@@ -331,7 +331,7 @@ public class TrainUserControls : MonoBehaviour {
     /// </summary>
     void MotionCam()
     {
-        if (camIndex > 3)
+        if (camIndex > camN)
         {
             camIndex = 0;
             foreach (GameObject g in CamObjects)

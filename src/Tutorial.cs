@@ -11,7 +11,7 @@ public class Tutorial : MonoBehaviour
         get
         {
             // A missing key reads as 0, so a fresh install counts as a first run.
-            return PlayerPrefs.GetInt("isFirstTime", 0) == 0 ? true : false;
+            return PlayerPrefs.GetInt("isFirstTime", 0) == 0;
         }
         set
         {
