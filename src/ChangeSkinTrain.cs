@@ -64,16 +64,16 @@ public class ChangeSkinTrain : MonoBehaviour
 
         // koef is the base offset into mVagonTexture and the saved colour is added to it; koef 4
         // with saved colour 2 loads texture 6.
-        int num = koef + PlayerPrefs.GetInt("trainColor" + index, 0);
+        int textureIndex = koef + PlayerPrefs.GetInt("trainColor" + index, 0);
 
         if (index == 2)
         {
-            MainVagon[index].sharedMaterials[1].SetTexture("_MainTex", mVagonTexture[num]);
+            MainVagon[index].sharedMaterials[1].SetTexture("_MainTex", mVagonTexture[textureIndex]);
             SkinSave.SetSkin(MainVagon[index].sharedMaterials[1].GetTexture("_MainTex"));
         }
         else
         {
-            MainVagon[index].sharedMaterial.SetTexture("_MainTex", mVagonTexture[num]);
+            MainVagon[index].sharedMaterial.SetTexture("_MainTex", mVagonTexture[textureIndex]);
             SkinSave.SetSkin(MainVagon[index].sharedMaterial.GetTexture("_MainTex"));
         }
     }

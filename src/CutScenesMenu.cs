@@ -24,16 +24,16 @@ public class CutScenesMenu : MonoBehaviour
         Instance = this;
     }
 
-    public void SelectTrainCut(int num)
+    public void SelectTrainCut(int train)
     {
         MainCam.SetActive(false);
         watchAuto = true;
-        SelectCam(num);
+        SelectCam(train);
     }
 
-    public void SelectCam(int num)
+    public void SelectCam(int train)
     {
-        numCut = num;
+        numCut = train;
         foreach (var item in TrainsCut)
         {
             item.SetActive(false);
@@ -42,8 +42,8 @@ public class CutScenesMenu : MonoBehaviour
         if (watchAuto)
         {
             CancelInvoke("SelectNewCam");
-            TrainsCut[num].SetActive(true);
-            cameraItems[num].SelectRandomCam();
+            TrainsCut[train].SetActive(true);
+            cameraItems[train].SelectRandomCam();
             InvokeRepeating("SelectNewCam", 5, 5);
         }
 

@@ -264,10 +264,10 @@ public class GameController : MonoBehaviour
     TrainSpawner GetSpawner(Vector3 pos)
     {
         Utils.TransformDistanceCompararer comparer = new Utils.TransformDistanceCompararer(pos);
-        List<TrainSpawner> spanwers = new List<TrainSpawner>(FindObjectsOfType<TrainSpawner>());
+        List<TrainSpawner> spawners = new List<TrainSpawner>(FindObjectsOfType<TrainSpawner>());
         List<Transform> target = new List<Transform>();
 
-        foreach (var spw in spanwers)
+        foreach (var spw in spawners)
         {
             target.Add(spw.transform);
         }
@@ -440,8 +440,8 @@ public class GameController : MonoBehaviour
     }
 
 
-    public void AddTrains(Train inputT)
+    public void AddTrains(Train train)
     {
-        trains.Add(inputT);
+        trains.Add(train);
     }
 }

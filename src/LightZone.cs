@@ -4,8 +4,8 @@ public class LightZone : MonoBehaviour
 {
     const float maxIntens = 6.24f;
 
-    TrainLights tl;
-    float sti;
+    TrainLights trainLights;
+    float savedTunnelIntensity;
 
     void Start()
     {
@@ -19,14 +19,14 @@ public class LightZone : MonoBehaviour
         if (col.GetComponentInParent<Train>() == Train.player) 
         {
             Debug.Log("on!");
-            if (!tl)
+            if (!trainLights)
             {
                 Init();
             }
 
-            tl.tunnelIntensity = tl.stationIntensity;
+            trainLights.tunnelIntensity = trainLights.stationIntensity;
 
-            tl.onStation = true;
+            trainLights.onStation = true;
         }
     }
 
@@ -35,13 +35,13 @@ public class LightZone : MonoBehaviour
         if (col.GetComponentInParent<Train>() == Train.player)
         {
             Debug.Log("off!");
-            if (!tl)
+            if (!trainLights)
             {
                 Init();
             }
-            tl.tunnelIntensity = sti;
+            trainLights.tunnelIntensity = savedTunnelIntensity;
 
-            tl.onStation = false;
+            trainLights.onStation = false;
 
             // The zone removes itself after one pass.
             Destroy(gameObject);
@@ -53,7 +53,7 @@ public class LightZone : MonoBehaviour
     /// </summary>
     void Init()
     {
-        tl = FindObjectOfType<TrainLights>();
-        sti = tl.tunnelIntensity;
+        trainLights = FindObjectOfType<TrainLights>();
+        savedTunnelIntensity = trainLights.tunnelIntensity;
     }
 }

@@ -10,7 +10,7 @@ public class PeopleInTrain : MonoBehaviour {
 
     private int numPeople;
 
-    private int temp;
+    private int index;
     private int n;
 
     void Start () {
@@ -40,9 +40,9 @@ public class PeopleInTrain : MonoBehaviour {
         for (int i = 0; i < numPeople; i++)
         {
             // Integer Random.Range excludes n, so picks stay inside the shrinking range.
-            temp = Random.Range(0, n);
-            listPeople[temp].SetActive(true);
-            listPeople.Remove(listPeople[temp]);
+            index = Random.Range(0, n);
+            listPeople[index].SetActive(true);
+            listPeople.Remove(listPeople[index]);
             n -= 1;
         }
         listPeople.Clear();

@@ -9,9 +9,9 @@ public class RandomActivator  : MonoBehaviour
         for (int i = 0; i < Items.Length; ++i)
         {
             // Integers from 1 to 99, so about half of the items are switched on.
-            res =  Random.Range(1, 100);
+            roll =  Random.Range(1, 100);
 
-            if (res % 2 == 0)
+            if (roll % 2 == 0)
             {
                 Items[i].SetActive(true);
             }
@@ -23,5 +23,5 @@ public class RandomActivator  : MonoBehaviour
 
     public GameObject[] Items;
 
-    private float res;
+    private float roll;
 }

@@ -92,8 +92,8 @@ public class ShopSubway : MonoBehaviour {
     		}
 
     		// Store rows are hidden until the store is inited, and UpdatePrices then reveals them.
-    		foreach (GameObject nenet in NoInternet) {
-    			nenet.SetActive(!DDDStoreManager.Instance.inited);
+    		foreach (GameObject noInternetItem in NoInternet) {
+    			noInternetItem.SetActive(!DDDStoreManager.Instance.inited);
     		}
     	}		
 	}
@@ -155,8 +155,8 @@ public class ShopSubway : MonoBehaviour {
 				foreach (Text item in prices) {
 					item.enabled = true;
 				}
-            	foreach (GameObject nenet in NoInternet) {
-            		nenet.SetActive(false);
+            	foreach (GameObject noInternetItem in NoInternet) {
+            		noInternetItem.SetActive(false);
             	}
             	// prices holds at least four labels: ad removal, then store consumables 0, 1 and 2.
             	prices[0].text = DDDStoreManager.Instance.nonconsumables[0].price;
@@ -172,8 +172,8 @@ public class ShopSubway : MonoBehaviour {
 	        	foreach (Text item in prices) {
 					item.enabled = false;
 				}
-		    	foreach (GameObject nenet in NoInternet) {
-		    		nenet.SetActive(true);
+		    	foreach (GameObject noInternetItem in NoInternet) {
+		    		noInternetItem.SetActive(true);
 		    	}
 	        }
         }
@@ -181,8 +181,8 @@ public class ShopSubway : MonoBehaviour {
 	        foreach (Text item in prices) {
 				item.enabled = false;
 			}
-	    	foreach (GameObject nenet in NoInternet) {
-	    		nenet.SetActive(true);
+	    	foreach (GameObject noInternetItem in NoInternet) {
+	    		noInternetItem.SetActive(true);
 	    	}
         }
 	}

@@ -24,7 +24,7 @@ public class SoundManager : MonoBehaviour {
 	private float lastStationIdleTime = 0;
     private float lastStopTime = 0;
 
-    private bool STERO = false;
+    private bool stoppedWithDoorsOpen = false;
     private bool anySoundPlayed = false;
 
 	/// <summary>
@@ -116,14 +116,14 @@ public class SoundManager : MonoBehaviour {
 	bool CheckOnStationIdleDoorsOpen(){
 		if (GameController.Instance.IsTrainStopped && DoorsController.Instance.isOpenDoors())
         {
-            if (STERO == false)
+            if (stoppedWithDoorsOpen == false)
             {
-                STERO = true;
+                stoppedWithDoorsOpen = true;
                 lastStopTime = Time.timeSinceLevelLoad;
             }
         } else
         {
-            STERO = false;
+            stoppedWithDoorsOpen = false;
         }
 		if(Time.timeSinceLevelLoad > lastSpeechTime+generalDelay && Train.player.currentStation != null && GameController.Instance.IsTrainStopped && DoorsController.Instance.isOpenDoors() && !GameController.Instance.HasAnyHoldersToRelease() && !Train.player.currentStation.HasAnyPassangersToGoToTrain()){
 			Play (stationIdle);

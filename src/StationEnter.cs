@@ -11,16 +11,16 @@ public class StationEnter : MonoBehaviour
     public bool finish;
     public bool generateColor;
 
-    private float target;
-    private float target2;
+    private float targetAmbient;
+    private float targetFog;
 
     private float duration = 1f;
 
     // Start is called before the first frame update
     void Start()
     {
-        target = 0.0001f;
-        target2 = 0f;
+        targetAmbient = 0.0001f;
+        targetFog = 0f;
         if (isParent)
         {
             // Overrides any station set in the Inspector.
@@ -60,8 +60,8 @@ public class StationEnter : MonoBehaviour
                     GameController.Instance.activateHelp = false;
                     GameController.Instance.speedHelp = false;
                     // Arrival fades ambient light to 0 and fog to 0.0001 over one second.
-                    target = 0;
-                    target2 = 0.0001f;
+                    targetAmbient = 0;
+                    targetFog = 0.0001f;
                     Informator.Instance.StationEnter();
                     StartCoroutine("Lerp");
                 }
@@ -77,8 +77,8 @@ public class StationEnter : MonoBehaviour
                     TrainSpeedControlManager.Instance.access = true;
                     GameController.Instance.activateHelp = true;
                     GameController.Instance.speedHelp = true;
-                    target = 0.35f;
-                    target2 = 0.035f;
+                    targetAmbient = 0.35f;
+                    targetFog = 0.035f;
                     if (generateColor)
                     {
                         ChangeTexture.Instance.ChangeColor();
@@ -93,15 +93,15 @@ public class StationEnter : MonoBehaviour
     {
         // Targets are read every frame, so a later trigger redirects a fade still running.
         float end = Time.time + duration;
-        float startNum = RenderSettings.ambientIntensity;
-        float startNum2 = RenderSettings.fogDensity;
+        float startAmbient = RenderSettings.ambientIntensity;
+        float startFog = RenderSettings.fogDensity;
         while (Time.time < end)
         {
             // t rises from 0 to 1 over duration; half a second into a 1 s fade gives t = 0.5.
             float t = (end - Time.time) / duration;
             t = 1f - t;
-            RenderSettings.ambientIntensity = Mathf.Lerp(startNum, target, t);
-            RenderSettings.fogDensity = Mathf.Lerp(startNum2, target2, t);
+            RenderSettings.ambientIntensity = Mathf.Lerp(startAmbient, targetAmbient, t);
+            RenderSettings.fogDensity = Mathf.Lerp(startFog, targetFog, t);
             yield return null;
         }
     }

@@ -178,8 +178,8 @@ public class StatisticPlayer : MonoBehaviour
 		this.Avatar[this.zvanie].enabled = true;
 		if (this.curLevel < 58)
 		{
-			int num = UtilSkill.Instance.HowNextRank(this.curLevel);
-			PlayerPrefs.SetInt("howNext", num);
+			int howNext = UtilSkill.Instance.HowNextRank(this.curLevel);
+			PlayerPrefs.SetInt("howNext", howNext);
 			PlayerPrefs.Save();
 		}
 		if (this.curLevel < 58)
@@ -199,10 +199,10 @@ public class StatisticPlayer : MonoBehaviour
 	{
 		// For any nonzero n the step is 2. With n = 0, value < n is false for a non-negative
 		// value, so the result is 0.
-		float num = 2f * n / n;
+		float step = 2f * n / n;
 		if (value < n)
 		{
-			value += num;
+			value += step;
 			return value;
 		}
 		value = n;

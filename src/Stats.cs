@@ -19,28 +19,28 @@ public static class Stats
 	public static int GetBalanceSilver()
 	{
 		int id;
-		int GG;
+		int silver;
 		id = PlayerPrefs.GetInt("playerTrain", 0);
 		
 		switch (id) {
 		case 0:
-			GG = 5;
+			silver = 5;
 			break;
 		case 1:
-			GG = 10;
+			silver = 10;
 			break;
 		case 2:
-			GG = 15;
+			silver = 15;
 			break;
 		case 3:
-			GG = 20;
+			silver = 20;
 			break;
 		default:
-			GG = 5;
+			silver = 5;
 			break;
 		}
 		
-		return GG;
+		return silver;
 	}
 
 	public static int GetBalanceExp()

@@ -82,11 +82,11 @@ public class TrainController : MonoBehaviour
         {
             // When slowing the drop is applied twice, so braking is twice as fast as the lerp
             // alone.
-            float accel = speed;
+            float cacheSpeed = speed;
             speed = Mathf.Lerp(speed, maxSpeed * controls.vertical, Time.deltaTime * acceleration);
-            if (accel > speed)
+            if (cacheSpeed > speed)
             {
-                speed -= accel - speed;
+                speed -= cacheSpeed - speed;
             }
 
             // A stopped train's speed is forced to 0 before the speedometer and damper are derived

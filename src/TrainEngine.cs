@@ -73,11 +73,11 @@ public class TrainEngine : MonoBehaviour
 
         // Lerp toward maxSpeed * vertical; when slowing, the drop is applied twice, so braking is
         // twice as fast as the lerp alone.
-        float accel = speed;
+        float cacheSpeed = speed;
         speed = Mathf.Lerp(speed, maxSpeed * vertical, Time.deltaTime * acceleration);
-        if (accel > speed)
+        if (cacheSpeed > speed)
         {
-            speed -= accel - speed;
+            speed -= cacheSpeed - speed;
         }
 
         // koefSpeed 3.6 turns metres per second into km/h: 10 m/s shows "36.0".

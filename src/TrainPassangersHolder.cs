@@ -15,7 +15,7 @@ public class TrainPassangersHolder : MonoBehaviour {
     public List<Transform> targets;
     public List<PassangerController> passangers;
     public List<PassangerController> passangersForRelease;
-    private List<ExitNode> tcm;
+    private List<ExitNode> exitNodes;
 
     public int count {
         get
@@ -33,7 +33,7 @@ public class TrainPassangersHolder : MonoBehaviour {
         {
             RemoveInActiveTargets();
         }
-        tcm = new List<ExitNode>(train.GetComponentsInChildren<ExitNode>());
+        exitNodes = new List<ExitNode>(train.GetComponentsInChildren<ExitNode>());
     }
 
     private void RemoveInActiveTargets()
@@ -176,7 +176,7 @@ public class TrainPassangersHolder : MonoBehaviour {
             if (train.currentStation.leftDoors && train.currentStation.rightDoors)
             {
                 List<Transform> ts = new List<Transform>();
-                foreach (ExitNode node in tcm)
+                foreach (ExitNode node in exitNodes)
                 {
                     ts.Add(node.transform);
                 }
@@ -189,7 +189,7 @@ public class TrainPassangersHolder : MonoBehaviour {
                 if (DoorsController.Instance.isLeftDoorsOpen())
                 {
                     List<Transform> ts = new List<Transform>();
-                    foreach (ExitNode node in tcm)
+                    foreach (ExitNode node in exitNodes)
                     {
                         if (node.left)
                         {
@@ -203,7 +203,7 @@ public class TrainPassangersHolder : MonoBehaviour {
                 if (DoorsController.Instance.isRightDoorsOpen())
                 {
                     List<Transform> ts = new List<Transform>();
-                    foreach (ExitNode node in tcm)
+                    foreach (ExitNode node in exitNodes)
                     {
                         if (!node.left)
                         {

@@ -5,13 +5,13 @@ public class WorkerController : MonoBehaviour
     public Animator		animControl;
 	public NavMeshAgent worker;
     public Transform[]  points;
-    private int num;
+    private int pointIndex;
 	
 	void Start () 
     {
         // The int range excludes its maximum, so the index runs from 0 to Length−1.
-        num = UnityEngine.Random.Range(0, points.Length);
-        worker.SetDestination(points[num].position);
+        pointIndex = UnityEngine.Random.Range(0, points.Length);
+        worker.SetDestination(points[pointIndex].position);
     }
     
     void Update()
@@ -22,8 +22,8 @@ public class WorkerController : MonoBehaviour
         // the same point again.
         if (worker.remainingDistance < 1)
         {
-            num = UnityEngine.Random.Range(0, points.Length);
-            worker.SetDestination(points[num].position);
+            pointIndex = UnityEngine.Random.Range(0, points.Length);
+            worker.SetDestination(points[pointIndex].position);
         }
 
     }

@@ -51,14 +51,14 @@ public class timerContent : MonoBehaviour {
 
 		// Remaining seconds are secondsLeft minus elapsed. Started 10 min 5 s ago: 3600 - 605 =
 		// 2995, shown as 0:49:55.
-		int a = secondsLeft - (int)((dt2 - dt).TotalSeconds);
-		if(a > 0){
-			int aHour = a / 3600;
-			int aMins = (a % 3600) / 60;
-			int aSec = a - (aHour * 3600) - (aMins * 60) ;
+		int leftSeconds = secondsLeft - (int)(dt2 - dt).TotalSeconds;
+		if(leftSeconds > 0){
+			int leftHour = leftSeconds / 3600;
+			int leftMins = (leftSeconds % 3600) / 60;
+			int leftSec = leftSeconds - (leftHour * 3600) - (leftMins * 60) ;
 			
 			// Parts are not zero-padded, so 5 seconds shows as "0:49:5".
-			textTimer.text = "" + aHour + ":" + aMins + ":" + aSec;
+			textTimer.text = "" + leftHour + ":" + leftMins + ":" + leftSec;
 			
 		}
 
@@ -76,7 +76,7 @@ public class timerContent : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Records the current second and marks the timer running. It saves at once so a restart
+	/// Records the current second and marks the timer running. It saves at once so leftSeconds restart
 	/// resumes it.
 	/// </summary>
 	public void Set(){
