@@ -9,7 +9,7 @@ public class PassangerSpawner : MonoBehaviour
 
     public List<PassangerController> SpawnPassangers(int count, Station station)
     {
-        List<PassangerController> r=new List<PassangerController>();
+        List<PassangerController> spawned=new List<PassangerController>();
 
         // Spawns NumPeoples travellers; zero or negative returns an empty list.
         if(NumPeoples>0)
@@ -25,11 +25,11 @@ public class PassangerSpawner : MonoBehaviour
                 pc.col = col;
                 pc.station = station;
 
-                r.Add(pc);
+                spawned.Add(pc);
             }
         }
 
-        return r;
+        return spawned;
     }
 
     public Vector3 GetTarget()

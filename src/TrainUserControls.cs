@@ -34,8 +34,8 @@ public class TrainUserControls : MonoBehaviour {
     public static bool CanMove = false;
     public static bool enableOtherCams = false;
 	public static bool tryEndRoute = false;
-	float[] tempTweenY = new float[5];
-	float[] tempMaxTweenY = new float[5];
+	float[] restTweenY = new float[5];
+	float[] raisedTweenY = new float[5];
 	// Use this for initialization
 	void Start ()
 	{
@@ -51,8 +51,8 @@ public class TrainUserControls : MonoBehaviour {
 		{
 			// Resting and raised heights of each action camera. For example, to.y 1.00 gives 1.02
 			// and 1.07.
-			tempTweenY[i] = actionCamPos[i].to.y + 0.02f;
-			tempMaxTweenY[i] = tempTweenY[i] + 0.05f;
+			restTweenY[i] = actionCamPos[i].to.y + 0.02f;
+			raisedTweenY[i] = restTweenY[i] + 0.05f;
 		}
 	}
 
@@ -85,7 +85,7 @@ public class TrainUserControls : MonoBehaviour {
 			{
 				for (int i = 0; i < 5; i++)
 				{
-					actionCamPos[i].to = new Vector3(actionCamPos[i].to.x, tempMaxTweenY[i], actionCamPos[i].to.z);
+					actionCamPos[i].to = new Vector3(actionCamPos[i].to.x, raisedTweenY[i], actionCamPos[i].to.z);
 				}
 			}
 			else
@@ -93,7 +93,7 @@ public class TrainUserControls : MonoBehaviour {
 
 				for (int i = 0; i < 5; i++)
 				{
-					actionCamPos[i].to = new Vector3(actionCamPos[i].to.x, tempTweenY[i], actionCamPos[i].to.z);
+					actionCamPos[i].to = new Vector3(actionCamPos[i].to.x, restTweenY[i], actionCamPos[i].to.z);
 				}
 			}
 		}
