@@ -148,13 +148,13 @@ public class MenuController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// num must be a valid index into posCam, LensTrains and trainScale (0..3). The reverse-all
+	/// train must be a valid index into posCam, LensTrains and trainScale (0..3). The reverse-all
 	/// loop must run before the chosen train's tween restarts, or the chosen train would shrink
 	/// too.
 	/// </summary>
-	private void SelectTrain(int num)
+	private void SelectTrain(int train)
 	{
-		this.ChangeCamPos(num);
+		this.ChangeCamPos(train);
 		foreach (TweenScale tweenScale in this.trainScale)
 		{
 			tweenScale.PlayReverse();
@@ -163,9 +163,9 @@ public class MenuController : MonoBehaviour
 		{
 			lens.SetActive(false);
 		}
-		this.LensTrains[num].SetActive(true);
-		this.trainScale[num].ResetToBeginning();
-		this.trainScale[num].PlayForward();
+		this.LensTrains[train].SetActive(true);
+		this.trainScale[train].ResetToBeginning();
+		this.trainScale[train].PlayForward();
 	}
 
 	public void Check()

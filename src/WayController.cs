@@ -156,38 +156,38 @@ public class WayController : MonoBehaviour
         CurrentLenght = 0;
     }
 
-    public void LoadLinear(int num)
+    public void LoadLinear(int index)
     {
         // Blocks laid after the first station are recorded so a respawn can relay them.
         if (RespList)
         {
-            RespBlock.Add(frontTunnel[num]);
+            RespBlock.Add(frontTunnel[index]);
         }
-        CurrentBlock.Add(frontTunnel[num]);
+        CurrentBlock.Add(frontTunnel[index]);
         CurrentBlock[CurrentBlock.Count - 1].ChangePosition();
         CurrentBlock[CurrentBlock.Count - 1].transform.SetParent(RootTransform);
         // The block leaves the pool while placed; ReturnBlock puts it back.
-        frontTunnel.Remove(frontTunnel[num]);
+        frontTunnel.Remove(frontTunnel[index]);
     }
 
-    public void LoadTurn(int num)
+    public void LoadTurn(int index)
     {
         if (RespList)
         {
-            RespBlock.Add(turnTunnel[num]);
+            RespBlock.Add(turnTunnel[index]);
         }
-        CurrentBlock.Add(turnTunnel[num]);
+        CurrentBlock.Add(turnTunnel[index]);
         CurrentBlock[CurrentBlock.Count - 1].ChangePosition();
         CurrentBlock[CurrentBlock.Count - 1].transform.SetParent(RootTransform);
-        turnTunnel.Remove(turnTunnel[num]);
+        turnTunnel.Remove(turnTunnel[index]);
     }
 
-    public void LoadStation(int num)
+    public void LoadStation(int index)
     {
         // Station blocks stay in StationBlock, so a station model is reused rather than pooled.
-        CurrentBlock.Add(StationBlock[num]);
-        RespawnController.Instance.StationResp.Add(StationBlock[num]);
-        RespawnController.Instance.RespPoint = StationBlock[num].GetComponent<TileBlock>().RespPoint;
+        CurrentBlock.Add(StationBlock[index]);
+        RespawnController.Instance.StationResp.Add(StationBlock[index]);
+        RespawnController.Instance.RespPoint = StationBlock[index].GetComponent<TileBlock>().RespPoint;
         CurrentBlock[CurrentBlock.Count - 1].ChangePosition();
         CurrentBlock[CurrentBlock.Count - 1].transform.SetParent(RootTransform);
         RespList = true;
