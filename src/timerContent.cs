@@ -76,7 +76,7 @@ public class timerContent : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Records the current second and marks the timer running. It saves at once so leftSeconds restart
+	/// Records the current second and marks the timer running. It saves at once so a restart
 	/// resumes it.
 	/// </summary>
 	public void Set(){
